@@ -236,10 +236,9 @@ namespace TorbeRa {
                     tmp[read] = 10;
                     logujTablice(tmp);
                 }
-                // Every byte of the 20000-byte buffer is converted, not only the bytes just read,
-                // so bytes from earlier reads in the same reply go through lat2win_byte again each
-                // time.
-                for (int i = 0; i < dane.Length; i++) dane[i] = TorbeRa.Utils.lat2win_byte(dane[i]);
+                // Only the bytes just read are converted, so each byte goes through lat2win_byte
+                // once.
+                for (int i = start; i < start + read; i++) dane[i] = TorbeRa.Utils.lat2win_byte(dane[i]);
                 return read;
             } catch (Exception e) {
                 loguj("read exception: " + e.ToString());
@@ -1007,7 +1006,8 @@ namespace TorbeRa {
             // exception rather than parsed as empty.
             if (i < 2) throw new Exception("Błędne dane w buforze STX");
 
-            String str = System.Text.Encoding.Default.GetString(buffer, 0, i - 3);
+            // The bytes were converted to Windows-1250 by portRead.
+            String str = System.Text.Encoding.GetEncoding(1250).GetString(buffer, 0, i - 3);
             // If there is no FS, LastIndexOf returns -1 and the whole prefix, including STX, stays
             // in the first field.
             str = str.Substring(str.LastIndexOf((char)TelnelixSTXProtocol.FS) + 1);

@@ -1,0 +1,39 @@
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TorbeRa.Tests
+{
+    /// <summary>
+    /// Reguły, na których stoją zadania: cyfra kontrolna NIP w linii nagłówka, bity statusu,
+    /// format wartości ustawień.
+    /// </summary>
+    public class ReguluTest
+    {
+        [Theory]
+        [InlineData("NIP 526-000-12-46", true)]
+        [InlineData("NIP: 5260001246", true)]
+        [InlineData("NIP 526-000-12-47", false)]
+        [InlineData("NIP 526-000-12-4", false)]
+        [InlineData("5260001246", false)]
+        public void NipSprawdzanyCyfraKontrolna(string linia, bool ok)
+        {
+            Assert.Equal(ok, Utils.isNIPok(linia));
+        }
+
+        [Fact]
+        public void BityStatusuOdNajmlodszego()
+        {
+            Assert.True(Utils.isSet(0x08, 3));
+            Assert.False(Utils.isSet(0x08, 2));
+            Assert.True(Utils.isSet(1 << 19, 19));
+        }
+
+        [Fact]
+        public void WartoscUstawieniaToZnakKoduIBit()
+        {
+            Assert.Equal(" 1", Utils.getBoolSettingValue(32, true));
+            Assert.Equal("\"0", Utils.getBoolSettingValue(34, false));
+        }
+    }
+}
