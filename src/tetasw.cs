@@ -340,7 +340,9 @@ namespace TorbeRa
             comm.zamknijPort();
         }
 
-        //*** Ekrany kasy Melviria E ***
+        //*** Ekrany kasy Melviria E: ustawienia, ekrany, grafiki ***
+
+        //*** Ekrany kasy Melviria E: płatności, kierowcy, przegląd i legalizacja ***
 
         //*** Nagłówek i linie dodatkowe ***
 
