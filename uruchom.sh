@@ -14,4 +14,4 @@ KASA=$!
 trap 'kill $KASA 2>/dev/null' EXIT
 for i in $(seq 50); do [ -e "$PORT" ] && break; sleep 0.1; done
 LD_PRELOAD=$PWD/stubs/bin/ptyioctl.so LANG=pl_PL.UTF-8 MONO_IOMAP=all \
-    xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24" mono src/bin/Debug/net48/TorbeRa.exe
+    xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24 -ac" mono src/bin/Debug/net48/TorbeRa.exe

@@ -71,7 +71,10 @@ namespace TorbeRa
                 lInfo.Text = "Szukanie kasy na porcie " + p + "...";
                 lInfo.Update();
                 string opis = "";
-                bool stx = comm.testZlacza(new SerialPort(p, 115200, Parity.None, 8, StopBits.One), ref opis);
+                // Bez limitu czasu odczyt w testZlacza czeka bez końca na port, który milczy.
+                SerialPort sp = new SerialPort(p, 115200, Parity.None, 8, StopBits.One);
+                sp.ReadTimeout = sp.WriteTimeout = 1000;
+                bool stx = comm.testZlacza(sp, ref opis);
                 if (polacz(p, stx, false)) return true;
             }
             lInfo.Text = "Nie znaleziono kasy";

@@ -6,6 +6,7 @@ not its firmware: it is written from the callers in src/ (comm.cs and the older-
 and answers the way they expect.  Python 3, standard library only.
 
     python3 -u stubs/kasa.py --model melviria|starsza --stan STATEFILE
+    (or KASA_MODEL / KASA_STAN in the environment instead of the two options; kasa.sh uses these)
 
 The serial line is stdin/stdout (binary, unbuffered); stubs/kasa.sh runs this under socat's EXEC
 on the far end of a pty.  Nothing but replies goes to stdout.  Set KASA_LOG=/path to get a debug
@@ -87,7 +88,8 @@ every change.  A test can set the register up by writing any of these keys befor
   counters: raporty_dobowe (daily reports made: older D9; STX RNR A = this + 1; a daily report
     RRP I1 on a fiscal register adds one), paragon.ostatni (SER J), ostatni_rekord (older E4),
     lpc.kod (LPC B, "0" = OK), test_pamieci (VMT A0 B text)
-  clock: zegar.przesuniecie  seconds added to the machine clock (XCR, older ESC 40; set by XCW)
+  clock: zegar.przesuniecie  seconds (may have decimals) added to the machine clock (XCR, older
+    ESC 40; XCW sets it)
   power (older 5E raw bytes): bateria.temperatura, bateria.napiecie, zasilanie.napiecie
   header/footer: naglowek.N (N 1..6; older uses 1..4, 40 chars), naglowek.N.szeroki,
     naglowek.N.wysoki, naglowek.N.srodek (STX C, D, E: "1"/"0"); stopka.N and the same suffixes
@@ -608,7 +610,7 @@ class Melviria(Register):
             raise Err(3)
         if not (self.st.flag('zwora') or self.st.flag('ram_skasowany') or not self.st.flag('fiskalna')):
             raise Err(11)
-        self.st.set('zegar.przesuniecie', int(round((d - datetime.datetime.now()).total_seconds())))
+        self.st.set('zegar.przesuniecie', '%.3f' % (d - datetime.datetime.now()).total_seconds())
         return []
 
     def c_YER(self, t, a, i):

@@ -26,8 +26,8 @@ case "$MODEL" in melviria|starsza) ;; *) echo "$0: MODEL must be melviria or sta
 HERE=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
 mkdir -p "$HERE/bin"
 if [ ! -e "$HERE/bin/ptyioctl.so" ] || [ "$HERE/ptyioctl.c" -nt "$HERE/bin/ptyioctl.so" ]; then
-    cc -shared -fPIC -O2 -o "$HERE/bin/ptyioctl.so.tmp" "$HERE/ptyioctl.c" -ldl >&2
-    mv -f "$HERE/bin/ptyioctl.so.tmp" "$HERE/bin/ptyioctl.so"
+    cc -shared -fPIC -O2 -o "$HERE/bin/ptyioctl.so.$$" "$HERE/ptyioctl.c" -ldl >&2
+    mv -f "$HERE/bin/ptyioctl.so.$$" "$HERE/bin/ptyioctl.so"
 fi
 command -v socat >/dev/null || { echo "$0: socat is not installed (apt-get install -y socat)" >&2; exit 1; }
 
