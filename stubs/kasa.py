@@ -42,10 +42,12 @@ OLDER-REGISTER READ COMMANDS (not in src/; fixed here, the C# side uses exactly 
 the sub-command's reply go out together in one write.)
 
 Other older-register behaviour chosen here: ESC 9C (header write) and ESC 33 (control print) are
-refused with NAK on a fiscal register ("header only from the keyboard"); ESC 12 answers 01 for a
-rate outside 0..9983/16384/32768 or nrStR > 7; ESC 10 answers 02 (and stores nothing) if a rate
-is outside 1..8; ESC 89 2F with rate 0 clears that currency; 89 30 answers one byte 01 when no
-rate is stored; unknown commands get NAK.  Status bytes are built from the state (below).
+refused with NAK on a fiscal register ("header only from the keyboard"), ESC 33 also while
+printing or without paper; ESC 9D of a row outside 1..4 and ESC 11 of an item outside 1..12 get
+NAK; ESC 9C answers 01 for a bad row; ESC 12 answers 01 for a rate outside 0..9983/16384/32768
+or nrStR > 7; ESC 10 answers 02 (and stores nothing) if a rate is outside 1..8; ESC 89 2F with
+rate 0 clears that currency; 89 30 answers one byte 01 when no rate is stored; unknown commands
+get NAK.  Status bytes are built from the state (below).
 
 STX model notes: every request's CRC (CRC-16/ARC, 4 uppercase hex digits) is checked; a bad one
 gets error 1.  Replies echo the request id.  Error codes and their YER texts: see ERRORS below.
