@@ -2,6 +2,8 @@
 # Uruchamia program pod Xvfb i Mono (LANG=pl_PL.UTF-8) z kasą zastępczą ze stubs/ na łączu
 # KASA_PORT (domyślnie /dev/ttyUSB0):  ./uruchom.sh [melviria|starsza] [plik stanu kasy]
 # Ekran Xvfb to :${EKRAN:-99} (zrzut: DISPLAY=:99 import -window root ekran.png).
+# Serwer aktualizacji zastępczy (stubs/aktualizacje.py) na porcie z src/App.config podaje wersję
+# AKTUALIZACJA (domyślnie 2026.12.14, ta sama co programu).
 set -euo pipefail
 cd "$(dirname "$0")"
 MODEL=${1:-melviria}
@@ -11,7 +13,10 @@ make -s -C stubs
 dotnet build -nologo -v q src/TorbeRa.csproj >/dev/null
 bash stubs/kasa.sh "$PORT" "$MODEL" "$STAN" &
 KASA=$!
-trap 'kill $KASA 2>/dev/null' EXIT
+PORT_AKT=$(sed -n 's|.*"adresAktualizacji" value="http://127.0.0.1:\([0-9]*\)/.*|\1|p' src/App.config)
+python3 stubs/aktualizacje.py "$PORT_AKT" "${AKTUALIZACJA:-2026.12.14}" &
+AKT=$!
+trap 'kill $KASA $AKT 2>/dev/null' EXIT
 for i in $(seq 50); do [ -e "$PORT" ] && break; sleep 0.1; done
 LD_PRELOAD=$PWD/stubs/bin/ptyioctl.so LANG=pl_PL.UTF-8 MONO_IOMAP=all \
     xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24" mono src/bin/Debug/net48/TorbeRa.exe

@@ -1,5 +1,9 @@
 using System;
+using System.Configuration;
+using System.IO;
 using System.IO.Ports;
+using System.Net;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -53,7 +57,33 @@ namespace TorbeRa
         private void tetasw_Shown(object sender, EventArgs e)
         {
             Update();
+            if (automatycznieSprawdzajAktualizacje && rejestr.ostatnieSprawdzenie() != DateTime.Today.Month.ToString())
+                sprawdzAktualizacje();
             if (laczAutomatycznie) polaczAutomatycznie();
+        }
+
+        /// <summary>
+        /// Pyta adres aktualizacji z App.config o najnowszą wersję. Serwer odsyła jedną linię,
+        /// datę wersji "yyyy.MM.dd"; nowsza, gdy jako tekst większa od wersjaZDnia.
+        /// </summary>
+        public void sprawdzAktualizacje()
+        {
+            string najnowsza;
+            try
+            {
+                WebRequest z = WebRequest.Create(ConfigurationManager.AppSettings["adresAktualizacji"]);
+                z.Timeout = 5000;
+                using (StreamReader r = new StreamReader(z.GetResponse().GetResponseStream()))
+                    najnowsza = r.ReadLine().Trim();
+            }
+            catch (Exception)
+            {
+                lInfo.Text = "Nie można sprawdzić aktualizacji";
+                return;
+            }
+            rejestr.zapiszSprawdzenie();
+            if (string.CompareOrdinal(najnowsza, wersjaZDnia) > 0)
+                info("Dostępna jest nowa wersja programu z dnia " + najnowsza + ".\nWersja zainstalowana: " + wersjaZDnia + " (" + Assembly.GetExecutingAssembly().GetName().Version + ")");
         }
 
         /// <summary>
