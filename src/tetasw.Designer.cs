@@ -146,21 +146,25 @@ namespace TorbeRa
             // 
             this.mPlatnosci.Name = "mPlatnosci";
             this.mPlatnosci.Text = "&Płatności";
+            this.mPlatnosci.Click += new System.EventHandler(this.mPlatnosci_Click);
             // 
             // mRodzajeKierowcow
             // 
             this.mRodzajeKierowcow.Name = "mRodzajeKierowcow";
             this.mRodzajeKierowcow.Text = "&Rodzaje kierowców";
+            this.mRodzajeKierowcow.Click += new System.EventHandler(this.mRodzajeKierowcow_Click);
             // 
             // mPrzegladOkresowy
             // 
             this.mPrzegladOkresowy.Name = "mPrzegladOkresowy";
             this.mPrzegladOkresowy.Text = "Przegląd okresowy";
+            this.mPrzegladOkresowy.Click += new System.EventHandler(this.mPrzegladOkresowy_Click);
             // 
             // mLegalizacja
             // 
             this.mLegalizacja.Name = "mLegalizacja";
             this.mLegalizacja.Text = "&Legalizacja";
+            this.mLegalizacja.Click += new System.EventHandler(this.mLegalizacja_Click);
             // 
             // mNaglowek
             // 

@@ -344,6 +344,30 @@ namespace TorbeRa
 
         //*** Ekrany kasy Melviria E: płatności, kierowcy, przegląd i legalizacja ***
 
+        private void mPlatnosci_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new platnosci().ShowDialog(this);
+        }
+
+        private void mRodzajeKierowcow_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new rodzajeKierowcow().ShowDialog(this);
+        }
+
+        private void mPrzegladOkresowy_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new przegladOkresowyLegalizacja(false).ShowDialog(this);
+        }
+
+        private void mLegalizacja_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new przegladOkresowyLegalizacja(true).ShowDialog(this);
+        }
+
         //*** Nagłówek i linie dodatkowe ***
 
         //*** Stawki PTU i fiskalizacja ***
