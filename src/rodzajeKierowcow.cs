@@ -161,9 +161,9 @@ namespace TorbeRa
         private string dajUprawnienia()
         {
             string result=" " + getBoolValue(daneUprawnien[1,0].Value) + "\x1E!" + getBoolValue(daneUprawnien[1, 1].Value) + "\x1E\"" + getBoolValue(daneUprawnien[1, 2].Value) +
-                            "\x1E#" + getBoolValue(daneUprawnien[1, 3].Value) + "\x1E$" + getBoolValue(daneUprawnien[1, 4].Value) + "\x1E0" + getBoolValue(daneUprawnien[1, 5].Value) +
-                            "\x1E1"  + getBoolValue(daneUprawnien[1, 6].Value)+ "\x1E2" + getBoolValue(daneUprawnien[1, 7].Value) + "\x1E3" + getBoolValue(daneUprawnien[1, 8].Value) + 
-                            "\x1E:" + getBoolValue(daneUprawnien[1, 9].Value) + "\x1E;" + getBoolValue(daneUprawnien[1, 10].Value) + "\x1EF" + getBoolValue(daneUprawnien[1, 11].Value) +
+                            "\x1E#" + getBoolValue(daneUprawnien[1, 3].Value) + "\x1E$" + getBoolValue(daneUprawnien[1, 4].Value) + "\u001E0" + getBoolValue(daneUprawnien[1, 5].Value) +
+                            "\u001E1"  + getBoolValue(daneUprawnien[1, 6].Value)+ "\u001E2" + getBoolValue(daneUprawnien[1, 7].Value) + "\u001E3" + getBoolValue(daneUprawnien[1, 8].Value) + 
+                            "\x1E:" + getBoolValue(daneUprawnien[1, 9].Value) + "\x1E;" + getBoolValue(daneUprawnien[1, 10].Value) + "\u001EF" + getBoolValue(daneUprawnien[1, 11].Value) +
                             "\x1EI" + getBoolValue(daneUprawnien[1, 12].Value) + "\x1EJ" + getBoolValue(daneUprawnien[1, 13].Value) + "\x1EK" + getBoolValue(daneUprawnien[1, 14].Value) +
                             "\x1EN" + getBoolValue(daneUprawnien[1, 15].Value) + "\x1EO" + getBoolValue(daneUprawnien[1, 16].Value) + "\x1EP" + getBoolValue(daneUprawnien[1, 17].Value) +
                             "\x1ER" + getBoolValue(daneUprawnien[1, 18].Value) + "\x1ES" + getBoolValue(daneUprawnien[1, 19].Value) + "\x1ET" + getBoolValue(daneUprawnien[1, 20].Value) +
