@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Uruchamia program pod Xvfb i Mono (LANG=pl_PL.UTF-8) z kasą zastępczą ze stubs/ na łączu
-# KASA_PORT (domyślnie /dev/ttyUSB0):  ./uruchom.sh [melviria|starsza] [plik stanu kasy]
+# KASA_PORT (domyślnie /dev/ttyUSB0) i zastępnikiem GUS (stubs/gus.py) na porcie z adresGUS
+# w src/App.config:  ./uruchom.sh [melviria|starsza] [plik stanu kasy]
 # Ekran Xvfb to :${EKRAN:-99} (zrzut: DISPLAY=:99 import -window root ekran.png).
 set -euo pipefail
 cd "$(dirname "$0")"
@@ -11,7 +12,10 @@ make -s -C stubs
 dotnet build -nologo -v q src/TorbeRa.csproj >/dev/null
 bash stubs/kasa.sh "$PORT" "$MODEL" "$STAN" &
 KASA=$!
-trap 'kill $KASA 2>/dev/null' EXIT
+GUS_PORT=$(sed -n 's/.*key="adresGUS" value="http:\/\/[^:]*:\([0-9]*\).*/\1/p' src/App.config)
+python3 stubs/gus.py "$GUS_PORT" &
+GUS=$!
+trap 'kill $KASA $GUS 2>/dev/null' EXIT
 for i in $(seq 50); do [ -e "$PORT" ] && break; sleep 0.1; done
 LD_PRELOAD=$PWD/stubs/bin/ptyioctl.so LANG=pl_PL.UTF-8 MONO_IOMAP=all \
     xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24" mono src/bin/Debug/net48/TorbeRa.exe

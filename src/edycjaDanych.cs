@@ -401,7 +401,7 @@ namespace TorbeRa
 			{
 				try
 				{
-					StreamReader sr = new StreamReader(ofd.OpenFile());
+					StreamReader sr = new StreamReader(ofd.OpenFile(), comm.codePage);
 					if(sr != null)
 					{
 						string s="";

@@ -166,16 +166,19 @@ namespace TorbeRa
             // 
             this.mNaglowek.Name = "mNaglowek";
             this.mNaglowek.Text = "&Nagłówek";
+            this.mNaglowek.Click += new System.EventHandler(this.mNaglowek_Click);
             // 
             // mLinieDodatkowe
             // 
             this.mLinieDodatkowe.Name = "mLinieDodatkowe";
             this.mLinieDodatkowe.Text = "Linie &dodatkowe";
+            this.mLinieDodatkowe.Click += new System.EventHandler(this.mLinieDodatkowe_Click);
             // 
             // mPodgladLinii
             // 
             this.mPodgladLinii.Name = "mPodgladLinii";
             this.mPodgladLinii.Text = "Podgląd linii dodatkowych";
+            this.mPodgladLinii.Click += new System.EventHandler(this.mPodgladLinii_Click);
             // 
             // mStarszaKasa
             // 
@@ -191,6 +194,7 @@ namespace TorbeRa
             // 
             this.mNaglowekStarszej.Name = "mNaglowekStarszej";
             this.mNaglowekStarszej.Text = "&Nagłówek";
+            this.mNaglowekStarszej.Click += new System.EventHandler(this.mNaglowekStarszej_Click);
             // 
             // mNumeryRejestracyjne
             // 

@@ -346,6 +346,30 @@ namespace TorbeRa
 
         //*** Nagłówek i linie dodatkowe ***
 
+        private void mNaglowek_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new headerForm().ShowDialog(this);
+        }
+
+        private void mLinieDodatkowe_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new headerForm(true).ShowDialog(this);
+        }
+
+        private void mPodgladLinii_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new headerForm(true, true).ShowDialog(this);
+        }
+
+        private void mNaglowekStarszej_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new edycjaDanych(this, false).ShowDialog(this);
+        }
+
         //*** Stawki PTU i fiskalizacja ***
 
         //*** Ekrany starszych kas ***
