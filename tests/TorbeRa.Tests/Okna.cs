@@ -18,6 +18,9 @@ namespace TorbeRa.Tests
 
         static Okna()
         {
+            // Opcje z rejestru użytkownika (łączenie, wyszukiwanie, aktualizacje) wyłączone na
+            // czas testów: okno główne nie robi niczego samo przy pokazaniu.
+            rejestr.zapisRejestru("opcje", "A0\nB0\nC0");
             Thread w = new Thread(() => { foreach (Action a in kolejka.GetConsumingEnumerable()) a(); });
             w.IsBackground = true;
             w.SetApartmentState(ApartmentState.STA);

@@ -65,8 +65,8 @@ namespace TorbeRa.Tests
                 Okna.wykonaj(() =>
                 {
                     rejestr.zapisRejestru("port", "/dev/ttyUSB99");
-                    tetasw.automatycznieWyszukujPorty = true;
                     tetasw o = new tetasw();
+                    tetasw.automatycznieWyszukujPorty = true;
                     o.Show();
                     try
                     {
