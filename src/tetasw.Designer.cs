@@ -196,16 +196,19 @@ namespace TorbeRa
             // 
             this.mNumeryRejestracyjne.Name = "mNumeryRejestracyjne";
             this.mNumeryRejestracyjne.Text = "Numery &rejestracyjne";
+            this.mNumeryRejestracyjne.Click += new System.EventHandler(this.mNumeryRejestracyjne_Click);
             // 
             // mKursyWalut
             // 
             this.mKursyWalut.Name = "mKursyWalut";
             this.mKursyWalut.Text = "&Kursy walut";
+            this.mKursyWalut.Click += new System.EventHandler(this.mKursyWalut_Click);
             // 
             // mNumerIKod
             // 
             this.mNumerIKod.Name = "mNumerIKod";
             this.mNumerIKod.Text = "Numer kasy i &kod";
+            this.mNumerIKod.Click += new System.EventHandler(this.mNumerIKod_Click);
             // 
             // mDane
             // 

@@ -350,6 +350,42 @@ namespace TorbeRa
 
         //*** Ekrany starszych kas ***
 
+        private void mNumeryRejestracyjne_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new numeryRejestracyjne(this).ShowDialog(this);
+        }
+
+        private void mKursyWalut_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new kursyWalut(this).ShowDialog(this);
+        }
+
+        // Odczyt ESC 17 i zapis ESC 16 z tabeli poleceń odczytu w stubs/kasa.py.
+        private void mNumerIKod_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            byte[] b = rozkazStarszej(0x17, 4);   //ACK k1 k2 n1 n2: kod obsługującego, numer kasy
+            if (b == null) { TO(); return; }
+            numerIKod n = new numerIKod(b[3], b[4], b[1], b[2]);
+            n.ShowDialog(this);
+            if (n.k1 == 255) return;
+            try
+            {
+                comm.port.DiscardInBuffer();
+                comm.port.Write(new byte[] { ESC, 0x16, n.k1, n.k2, n.n1, n.n2 }, 0, 6);
+                Thread.Sleep(100);
+                comm.port.Read(b, 0, 1);
+                if (b[0] == ACK) info("Dane zostały zapisane");
+                else blad("Kasa odmówiła zapisu danych");
+            }
+            catch (TimeoutException)
+            {
+                TO();
+            }
+        }
+
         //*** Wymiana danych ***
 
     }
