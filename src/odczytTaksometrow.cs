@@ -127,6 +127,7 @@ namespace TorbeRa
             this.AcceptButton = this.pOK;
             this.CancelButton = this.pOK;
             this.AutoScaleMode = AutoScaleMode.None;
+            this.AutoSize = true;
             this.ClientSize = new Size(500, 360);
             this.ControlBox = false;
             this.FormBorderStyle = FormBorderStyle.Fixed3D;
