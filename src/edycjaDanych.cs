@@ -875,7 +875,7 @@ namespace TorbeRa
 
 		private void bKontynuujFiskalizacje_Click(object sender, System.EventArgs e)
 		{
-			Close();
+			DialogResult = DialogResult.OK;	// fiskalizacja idzie dalej
 		}
 	}
 }

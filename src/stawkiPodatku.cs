@@ -471,9 +471,9 @@ namespace TorbeRa
 			{
 				// double.Parse follows the current culture, so the comma in "23,00" is read as the
 				// decimal separator only under a culture that uses it; text that does not parse
-				// throws here. The cast truncates toward zero.
+				// throws here. Rounded, since 100.0 * 8.2 is just below 820.
 				double a=100.0 * double.Parse(s);
-				return (int) a;
+				return (int) Math.Round(a);
 			}
 		}
 		

@@ -221,11 +221,13 @@ namespace TorbeRa
             // 
             this.mStawkiPTU.Name = "mStawkiPTU";
             this.mStawkiPTU.Text = "&Stawki PTU";
+            this.mStawkiPTU.Click += new System.EventHandler(this.mStawkiPTU_Click);
             // 
             // mFiskalizacja
             // 
             this.mFiskalizacja.Name = "mFiskalizacja";
             this.mFiskalizacja.Text = "&Fiskalizacja";
+            this.mFiskalizacja.Click += new System.EventHandler(this.mFiskalizacja_Click);
             // 
             // mWymianaDanych
             // 

@@ -348,6 +348,114 @@ namespace TorbeRa
 
         //*** Stawki PTU i fiskalizacja ***
 
+        private void mStawkiPTU_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            stawkiPodatku s = stawki(false);
+            if (s != null && zapisStawek(s)) info("Stawki PTU zostały zapisane");
+        }
+
+        /// <summary>
+        /// Odczytuje stawki z kasy i pokazuje je do zmiany; null po błędzie odczytu lub Anuluj.
+        /// </summary>
+        private stawkiPodatku stawki(bool fiskalizacja)
+        {
+            odczytStawekVAT o = new odczytStawekVAT();
+            if (o.stA == -1)
+            {
+                blad("Błąd odczytu stawek PTU\n" + comm.bladPolaczenia);
+                return null;
+            }
+            stawkiPodatku s = fiskalizacja
+                ? new stawkiPodatku(this, o.stA, o.stB, o.stC, o.stD, o.stE, o.stF, o.stG, o.stR, (byte)o.nrStR, true)
+                : new stawkiPodatku(this, o.stA, o.stB, o.stC, o.stD, o.stE, o.stF, o.stG, o.stR, (byte)o.nrStR);
+            s.ShowDialog(this);
+            return s.stawkaR == "" ? null : s;
+        }
+
+        /// <summary>
+        /// Wysyła stawki ze stawkiPodatku: Melviria E przez FTW, starsza kasa ESC 12 i dane[2..18]
+        /// (tylko kasa niefiskalna).
+        /// </summary>
+        private bool zapisStawek(stawkiPodatku s)
+        {
+            if (protokol == protokolSTX)
+            {
+                if (comm.zapisStawekVAT(s.sA, s.sB, s.sC, s.sD, s.sE, s.sF, s.sG, s.sR, s.numerR)) return true;
+                blad("Błąd zapisu stawek PTU\n" + comm.bladPolaczenia);
+                return false;
+            }
+            if (fiskalna(false))
+            {
+                blad("Kasa jest w trybie fiskalnym.\r\nNie można wpisać stawek PTU!");
+                return false;
+            }
+            byte[] b = rozkazStarszej(0x12, 0);
+            if (b == null)
+            {
+                blad("Nie można zapisać stawek PTU");
+                return false;
+            }
+            try
+            {
+                comm.port.DiscardInBuffer();
+                comm.port.Write(s.dane, 2, 17);
+                Thread.Sleep(100);
+                comm.port.Read(b, 0, 1);
+            }
+            catch (TimeoutException)
+            {
+                TO();
+                return false;
+            }
+            if (b[0] == 0) return true;
+            blad("Nie można wpisać stawek PTU! Kod: " + b[0]);
+            return false;
+        }
+
+        /// <summary>
+        /// Nagłówek, stawki i rozkaz fiskalizacji; przerywa, gdy użytkownik nie kontynuuje.
+        /// </summary>
+        private void mFiskalizacja_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            if (fiskalna(true))
+            {
+                blad("Kasa jest już w trybie fiskalnym");
+                return;
+            }
+            if (protokol == protokolSTX)
+            {
+                headerForm h = new headerForm();
+                h.trwaFiskalizacja = true;
+                if (h.ShowDialog(this) != DialogResult.OK) return;
+            }
+            else if (new edycjaDanych(this, true).ShowDialog(this) != DialogResult.OK) return;
+
+            stawkiPodatku s = stawki(true);
+            if (s == null || !zapisStawek(s)) return;
+
+            if (protokol == protokolSTX)
+            {
+                if (!comm.fiskalizacja())
+                {
+                    blad("Błąd fiskalizacji\n" + comm.bladPolaczenia);
+                    return;
+                }
+            }
+            else
+            {
+                byte[] b = rozkazStarszej(0x1F, 1);   //ACK 00 fiskalizacja, ACK 01 już fiskalna
+                if (b == null || b[1] != 0)
+                {
+                    blad(b == null ? "Błąd fiskalizacji" : "Kasa jest już w trybie fiskalnym");
+                    return;
+                }
+            }
+            pokazStatus(protokol, false);
+            info("Kasa została zafiskalizowana");
+        }
+
         //*** Ekrany starszych kas ***
 
         //*** Wymiana danych ***
