@@ -261,7 +261,7 @@ namespace TorbeRa
 
 		private void bKontynuuj_Click(object sender, EventArgs e)
 		{
-			this.Close();
+			this.DialogResult = DialogResult.OK;	// fiskalizacja idzie dalej
 		}
 		
 		public void blad(string s)
