@@ -693,7 +693,7 @@ namespace TorbeRa
 				}
 			}
 			info("Nagłówek został poprawnie zapisany");
-			Close();
+			DialogResult = DialogResult.OK;	// zamyka; przy fiskalizacji idzie ona dalej
 		}
 
 		private string centruj(string s1)

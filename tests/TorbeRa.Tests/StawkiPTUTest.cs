@@ -82,9 +82,9 @@ namespace TorbeRa.Tests
         }
 
         [Theory]
-        [InlineData("melviria", "bKontynuuj", ": tryb fiskalny")]
-        [InlineData("starsza", "bKontynuujFiskalizacje", ": fiskalna")]
-        public void FiskalizacjaRazIDrugiRazOdmowa(string model, string kontynuuj, string status)
+        [InlineData("melviria", ": tryb fiskalny")]
+        [InlineData("starsza", ": fiskalna")]
+        public void FiskalizacjaRazIDrugiRazOdmowa(string model, string status)
         {
             using (Kasa k = new Kasa(model, "naglowek.6=NIP 526-000-12-46"))
                 wykonaj(k, o =>
@@ -99,13 +99,20 @@ namespace TorbeRa.Tests
                             pole(f, "wStD").Text = "8,20";
                             ((Button)pole(f, "pZapisz")).PerformClick();
                         }
-                        else ((Button)pole(f, kontynuuj)).PerformClick();
+                        else if (f is edycjaDanych)
+                        {
+                            // po zegarze okien, by zamknął on komunikat zapisu
+                            pole(f, "linia4").Text = "NIP 526-000-12-46";
+                            f.BeginInvoke((Action)(() => ((Button)pole(f, "pZapisdokasy")).PerformClick()));
+                        }
+                        else ((Button)pole(f, "bKontynuuj")).PerformClick();
                     };
                     menu(o, "mFiskalizacja");
                     Assert.Equal(2, okna);
                     Assert.Equal("1", k["fiskalna"]);
                     Assert.Equal("8,20", k["stawka.D"]);
                     Assert.Contains(status, o.lInfo.Text);
+                    Assert.Contains("NIP 526-000-12-46", k[model == "starsza" ? "naglowek.4" : "naglowek.6"]);
 
                     Okna.komunikaty.Clear();
                     menu(o, "mFiskalizacja");
