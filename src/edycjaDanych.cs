@@ -693,7 +693,7 @@ namespace TorbeRa
 				}
 			}
 			info("Nagłówek został poprawnie zapisany");
-			Close();
+			DialogResult = DialogResult.OK;	// zamyka; przy fiskalizacji idzie ona dalej
 		}
 
 		private string centruj(string s1)
@@ -875,7 +875,7 @@ namespace TorbeRa
 
 		private void bKontynuujFiskalizacje_Click(object sender, System.EventArgs e)
 		{
-			Close();
+			DialogResult = DialogResult.OK;	// fiskalizacja idzie dalej
 		}
 	}
 }
