@@ -131,16 +131,19 @@ namespace TorbeRa
             // 
             this.mUstawieniaOgolne.Name = "mUstawieniaOgolne";
             this.mUstawieniaOgolne.Text = "Ustawienia &ogólne";
+            this.mUstawieniaOgolne.Click += new System.EventHandler(this.mUstawieniaOgolne_Click);
             // 
             // mUstawieniaEkranow
             // 
             this.mUstawieniaEkranow.Name = "mUstawieniaEkranow";
             this.mUstawieniaEkranow.Text = "Ustawienia &ekranów";
+            this.mUstawieniaEkranow.Click += new System.EventHandler(this.mUstawieniaEkranow_Click);
             // 
             // mGrafikiEkranu
             // 
             this.mGrafikiEkranu.Name = "mGrafikiEkranu";
             this.mGrafikiEkranu.Text = "&Grafiki ekranu";
+            this.mGrafikiEkranu.Click += new System.EventHandler(this.mGrafikiEkranu_Click);
             // 
             // mPlatnosci
             // 

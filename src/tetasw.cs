@@ -342,6 +342,24 @@ namespace TorbeRa
 
         //*** Ekrany kasy Melviria E: ustawienia, ekrany, grafiki ***
 
+        private void mUstawieniaOgolne_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new ustawieniaMelviriaE(this).ShowDialog(this);
+        }
+
+        private void mUstawieniaEkranow_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new ustawieniaEkranow().ShowDialog(this);
+        }
+
+        private void mGrafikiEkranu_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new grafikiEkranu().ShowDialog(this);
+        }
+
         //*** Ekrany kasy Melviria E: płatności, kierowcy, przegląd i legalizacja ***
 
         //*** Nagłówek i linie dodatkowe ***
