@@ -493,11 +493,12 @@ namespace TorbeRa {
                 if (!comm.otwarciePliku(nazwaPliku, otworzPlikOtworzUsunIDoZapisu)) return false;
                 long jest = 0;
                 for (int i = 0; i < blocks.Count; i++) {
-                    // On cancellation the partly written file is closed and deleted. usunPlik adds
-                    // "taxi/" again to a name that already has its prefix.
+                    // On cancellation the partly written file is closed and deleted by its full
+                    // path (usunPlik would add "taxi/" again).
                     if (opEnd) {
                         zamknieciePliku();
-                        usunPlik(nazwaPliku);
+                        SendSequenceEStx(new String[] { "fUL", "A0", "C" + nazwaPliku });
+                        receiveSTX();
                         return false;
                     }
                     String[] dataFields = new String[] {
