@@ -2359,7 +2359,7 @@ namespace TorbeRa
         /// <returns></returns>
         string uzupelnij(string s1, byte ilosc)
         {
-            string s2 = "          ";
+            string s2 = new string(' ', ilosc);
             string linijka = s1 + s2;
             return linijka.Substring(0, ilosc);
         }

@@ -244,6 +244,7 @@ namespace TorbeRa
             // 
             this.mWymianaDanych.Name = "mWymianaDanych";
             this.mWymianaDanych.Text = "&Wymiana danych";
+            this.mWymianaDanych.Click += new System.EventHandler(this.mWymianaDanych_Click);
             // 
             // mOpcje
             // 

@@ -577,5 +577,11 @@ namespace TorbeRa
 
         //*** Wymiana danych ***
 
+        private void mWymianaDanych_Click(object sender, EventArgs e)
+        {
+            if (!pokazStatus(protokol, true)) return;
+            new WymianaDanych(this).ShowDialog(this);
+        }
+
     }
 }
