@@ -4,40 +4,64 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Ionic.Zip;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace TorbeRa.Tests
 {
+    /// <summary>
+    /// Wymiana danych (Dane → Wymiana danych): odczyt z kasy do plików, zapis plików do kasy,
+    /// archiwum zip. Pliki elementów leżą w katalogu bieżącym, archiwum w katalogu programu.
+    /// </summary>
     public class WymianaDanychTest
     {
-        private readonly ITestOutputHelper wy;
-        public WymianaDanychTest(ITestOutputHelper w) { wy = w; }
-
         private static T pole<T>(object o, string nazwa)
         {
-            return (T)o.GetType().GetField(nazwa, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+            Type t = o.GetType();
+            while (t.GetField(nazwa, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null) t = t.BaseType;
+            return (T)t.GetField(nazwa, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
         }
 
-        /// <summary>Otwiera wymianę danych z menu okna głównego i naciska przycisk; zwraca statusy.</summary>
-        private static string[] wymiana(Kasa k, string przycisk)
+        /// <summary>
+        /// Otwiera wymianę danych z menu okna głównego połączonego z kasą, w katalogu kat, i wykonuje
+        /// na niej akcję (z jej pętli komunikatów); zwraca statusy elementów.
+        /// </summary>
+        private static string[] wymiana(Kasa k, string kat, Action<Form> akcja)
         {
             string[] statusy = null;
-            Okna.wykonaj(() =>
+            string byl = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(kat);
+            try
             {
-                tetasw o = new tetasw();
-                o.Show();
-                Assert.True(o.polacz(k.port, true, true));
-                Okna.dialog = f => f.BeginInvoke((Action)(() =>
+                Okna.wykonaj(() =>
                 {
-                    pole<Button>(f, przycisk).PerformClick();
-                    statusy = pole<Label[]>(f, "status").Select(l => l.Text.Trim()).ToArray();
-                    pole<Button>(f, "pZamknij").PerformClick();
-                }));
-                try { pole<ToolStripMenuItem>(o, "mWymianaDanych").PerformClick(); }
-                finally { Okna.dialog = null; o.Close(); }
-            });
+                    tetasw o = new tetasw();
+                    o.Show();
+                    Assert.True(o.polacz(k.port, true, true));
+                    Okna.dialog = f => f.BeginInvoke((Action)(() =>
+                    {
+                        akcja(f);
+                        statusy = pole<Label[]>(f, "status").Select(l => l.Text.Trim()).ToArray();
+                        pole<Button>(f, "pZamknij").PerformClick();
+                    }));
+                    try { pole<ToolStripMenuItem>(o, "mWymianaDanych").PerformClick(); }
+                    finally { Okna.dialog = null; o.Close(); }
+                });
+            }
+            finally { Directory.SetCurrentDirectory(byl); }
             return statusy;
+        }
+
+        private static Action<Form> klik(string przycisk)
+        {
+            return f => pole<Button>(f, przycisk).PerformClick();
+        }
+
+        private static string nowyKatalog()
+        {
+            string kat = Path.Combine(Path.GetTempPath(), "wymiana-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(kat);
+            return kat;
         }
 
         private static readonly string bmp = "424D" + new string('A', 2 * 1596);
@@ -82,39 +106,136 @@ namespace TorbeRa.Tests
         }
 
         /// <summary>
-        /// Odczyt z kasy z danymi zapisuje pliki wszystkich dostępnych elementów, a zapis tych
-        /// plików do nowej kasy daje jej te same dane.
+        /// Odczyt z kasy z danymi zapisuje pliki wszystkich dostępnych elementów (0-8 starszej kasy,
+        /// 0-5 i 7-16 Melvirii E), a zapis tych plików do nowej kasy daje jej te same dane.
         /// </summary>
         [Theory]
-        [InlineData("melviria")]
-        [InlineData("starsza")]
-        public void OdczytIZapisPrzenosząDaneDoNowejKasy(string model)
+        [InlineData("melviria", "naglowek.txt numery.txt vat.txt stawki.txt rabat.txt opcje.txt dodatki.txt waluty.txt ustawE.txt ekranyE.txt nagGrE.txt plikiGrE.txt platnosci.txt kierowcy.txt rodzaje.txt daty.txt graphic_1.bmp logo.bmp")]
+        [InlineData("starsza", "naglowek.txt numery.txt vat.txt stawki.txt rabat.txt opcje.txt cenau.txt dodatki.txt waluty.txt")]
+        public void OdczytIZapisPrzenosząDaneDoNowejKasy(string model, string pliki)
         {
-            string kat = Path.Combine(Path.GetTempPath(), "wymiana-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(kat);
-            Directory.SetCurrentDirectory(kat);
+            string kat = nowyKatalog();
             rejestr.zapisRejestru("wymiana", "");
             Dictionary<string, string> a, b;
             string[] odczyt, zapis;
             Okna.komunikaty.Clear();
-            using (Kasa k = new Kasa(model, model == "melviria" ? daneMelviria : daneStarszej))
+            try
             {
-                odczyt = wymiana(k, "pOdczyt");
-                a = przeniesione(k);
+                using (Kasa k = new Kasa(model, model == "melviria" ? daneMelviria : daneStarszej))
+                {
+                    odczyt = wymiana(k, kat, klik("pOdczyt"));
+                    a = przeniesione(k);
+                }
+                Assert.Equal(pliki.Split(' ').OrderBy(n => n), Directory.GetFiles(kat).Select(Path.GetFileName).OrderBy(n => n));
+                using (Kasa k = new Kasa(model, "zwora=1"))
+                {
+                    zapis = wymiana(k, kat, klik("pZapis"));
+                    b = przeniesione(k);
+                }
             }
-            wy.WriteLine(kat);
-            using (Kasa k = new Kasa(model, "zwora=1"))
+            finally { Directory.Delete(kat, true); }
+            Assert.Empty(Okna.komunikaty);
+            int[] wylaczone = model == "melviria" ? new[] { 6 } : Enumerable.Range(9, 8).ToArray();
+            for (int i = 0; i < 17; i++)
             {
-                zapis = wymiana(k, "pZapis");
-                b = przeniesione(k);
+                Assert.Equal(wylaczone.Contains(i) ? "?" : "Odczyt OK", odczyt[i]);
+                Assert.Equal(wylaczone.Contains(i) ? "?" : "Zapis OK", zapis[i]);
             }
-            wy.WriteLine(string.Join(" | ", odczyt));
-            wy.WriteLine(string.Join(" | ", zapis));
-            wy.WriteLine(string.Join("\n", Okna.komunikaty));
-            foreach (string x in a.Keys.Union(b.Keys))
-                if (!a.ContainsKey(x) || !b.ContainsKey(x) || a[x] != b[x])
-                    wy.WriteLine(x + ": " + (a.ContainsKey(x) ? a[x] : "-") + " / " + (b.ContainsKey(x) ? b[x] : "-"));
             Assert.Equal(a, b);
+        }
+
+        /// <summary>
+        /// Zapis nagłówka starszej kasy z pliku o krótkich liniach (dopełnione do 40 znaków): tylko
+        /// zaznaczone elementy, zaznaczenie zapamiętane w rejestrze; kasa drukująca jest
+        /// doczekiwana, kasa ze skasowaną pamięcią RAM zatrzymuje zapis.
+        /// </summary>
+        [Theory]
+        [InlineData("", "Zapis OK")]
+        [InlineData("drukuje=1", "Zapis OK")]
+        [InlineData("ram_skasowany=1", "?")]
+        public void ZapisNaglowkaZKrotkichLinii(string stan, string status)
+        {
+            string kat = nowyKatalog();
+            File.WriteAllText(Path.Combine(kat, "naglowek.txt"), "#1\r\n$FIRMA TAXI\r\n$UL. DŁUGA 1\r\n$TEL. 22 123\r\n$NIP 123-456-32-18\r\n", comm.codePage);
+            string zaznaczone = "1|" + string.Concat(Enumerable.Repeat("0|", 16));
+            rejestr.zapisRejestru("wymiana", zaznaczone);
+            Okna.komunikaty.Clear();
+            string[] statusy;
+            double sekundy = 0;
+            using (Kasa k = new Kasa("starsza", stan, "czas_wydruku=12", "naglowek.1=STARY"))
+            {
+                try
+                {
+                    statusy = wymiana(k, kat, f =>
+                    {
+                        DateTime t = DateTime.Now;
+                        klik("pZapis")(f);
+                        sekundy = (DateTime.Now - t).TotalSeconds;
+                    });
+                }
+                finally { Directory.Delete(kat, true); }
+                Assert.Equal(status == "?" ? "STARY" : "FIRMA TAXI".PadRight(40), k["naglowek.1"]);
+                Assert.Equal(status == "?" ? "" : "UL. DŁUGA 1".PadRight(40), k["naglowek.2"]);
+            }
+            Assert.True(stan == "drukuje=1" ? sekundy > 7 : sekundy < 7);   //wydruk kończy się ok. 6 s po kliknięciu
+            Assert.Equal(new[] { status }.Concat(Enumerable.Repeat("?", 16)), statusy);
+            Assert.Equal(zaznaczone, rejestr.odczytRejestru("wymiana"));
+            Assert.Equal(status == "?" ? new[] { "Skasowana pamięć RAM kasy" } : new string[0], Okna.komunikaty);
+        }
+
+        /// <summary>
+        /// Archiwum: pliki elementów i grafiki wymienione w nagGrE.txt i plikiGrE.txt w jednym zipie
+        /// z komentarzem programu, odtwarzane z niego; archiwum bez komentarza odrzucone.
+        /// Oba przyciski pracują w katalogu programu (Application.StartupPath).
+        /// </summary>
+        [Fact]
+        public void ArchiwumOdtwarzaPlikiIOdrzucaObce()
+        {
+            string kat = Application.StartupPath, tmp = nowyKatalog();
+            string zip = Path.Combine(tmp, "dane.zip"), obce = Path.Combine(tmp, "obce.zip");
+            Dictionary<string, byte[]> pliki = new Dictionary<string, byte[]> {
+                { "rabat.txt", comm.codePage.GetBytes("5\t0\t0\t0\t25\r\n") }, { "nagGrE.txt", comm.codePage.GetBytes("graphic_1.bmp\r\n") },
+                { "plikiGrE.txt", comm.codePage.GetBytes("logo.bmp\r\nbrak.bmp\r\n") }, { "graphic_1.bmp", new byte[] { 0x42, 0x4D, 1, 2 } },
+                { "logo.bmp", new byte[] { 0x42, 0x4D, 3 } } };
+            using (ZipFile z = new ZipFile(obce)) { z.AddEntry("rabat.txt", "1"); z.Save(); }
+            string wybrany = null;
+            List<string> wpisy = null, komentarz = new List<string>();
+            Dictionary<string, byte[]> odtworzone = new Dictionary<string, byte[]>();
+            try
+            {
+                foreach (var p in pliki) File.WriteAllBytes(Path.Combine(kat, p.Key), p.Value);
+                Okna.komunikaty.Clear();
+                using (Kasa k = new Kasa("melviria"))
+                    wymiana(k, tmp, f =>
+                    {
+                        Okna.dialog = d =>
+                        {
+                            FileDialog fd = (FileDialog)d.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d);
+                            pole<ComboBox>(fd, "fileNameComboBox").Text = wybrany;
+                            pole<Button>(fd, "openSaveButton").PerformClick();
+                        };
+                        wybrany = zip;
+                        klik("bZapisDoArchiwum")(f);
+                        using (ZipFile z = ZipFile.Read(zip)) { wpisy = z.EntryFileNames.OrderBy(n => n).ToList(); komentarz.Add(z.Comment); }
+                        foreach (string p in pliki.Keys) File.Delete(Path.Combine(kat, p));
+                        klik("bOdczytZArchiwum")(f);
+                        foreach (string p in pliki.Keys) odtworzone[p] = File.ReadAllBytes(Path.Combine(kat, p));
+                        wybrany = obce;
+                        klik("bOdczytZArchiwum")(f);
+                        komentarz.Add(File.Exists(Path.Combine(kat, "rabat.txt")).ToString());
+                    });
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(tmp);
+                foreach (string p in pliki.Keys) File.Delete(Path.Combine(kat, p));
+                Directory.Delete(tmp, true);
+            }
+            Assert.Equal(pliki.Keys.OrderBy(n => n), wpisy);
+            Assert.StartsWith("Plik stworzony przez program TELNELIX Melviria dnia ", komentarz[0]);
+            Assert.Equal(pliki, odtworzone);
+            Assert.Equal("False", komentarz[1]);
+            Assert.Equal(new[] { "Dane zapisano prawidłowo", "Pliki zostały odtworzone", "Archiwum jest niepoprawne" }, Okna.komunikaty);
         }
     }
 }
