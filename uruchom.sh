@@ -5,6 +5,8 @@
 # Ekran Xvfb to :${EKRAN:-99} (zrzut: DISPLAY=:99 import -window root ekran.png).
 # Serwer aktualizacji zastępczy (stubs/aktualizacje.py) na porcie z src/App.config podaje wersję
 # AKTUALIZACJA (domyślnie 2026.12.14, ta sama co programu).
+# Katalog bieżący programu to jego katalog (src/bin/Debug/net48), jak w Windows: tam wymiana danych
+# zapisuje pliki elementów i archiwum.
 set -euo pipefail
 cd "$(dirname "$0")"
 MODEL=${1:-melviria}
@@ -22,5 +24,7 @@ python3 stubs/gus.py "$GUS_PORT" &
 GUS=$!
 trap 'kill $KASA $AKT $GUS 2>/dev/null' EXIT
 for i in $(seq 50); do [ -e "$PORT" ] && break; sleep 0.1; done
-LD_PRELOAD=$PWD/stubs/bin/ptyioctl.so LANG=pl_PL.UTF-8 MONO_IOMAP=all \
-    xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24 -ac" mono src/bin/Debug/net48/TorbeRa.exe
+REPO=$PWD
+cd src/bin/Debug/net48
+LD_PRELOAD=$REPO/stubs/bin/ptyioctl.so LANG=pl_PL.UTF-8 MONO_IOMAP=all \
+    xvfb-run -n "${EKRAN:-99}" -s "-screen 0 1024x768x24 -ac" mono TorbeRa.exe
