@@ -8,9 +8,6 @@ namespace TorbeRa
     // Starsza kasa: rozkaz ESC 15 z tabeli poleceń odczytu w stubs/kasa.py (ACK i 10 rabatów).
     public class odczytRabatow
     {
-        private const byte ACK = 6;
-        private const byte ESC = 27;
-
         public byte[] rabaty;
 
         public odczytRabatow()
@@ -31,22 +28,8 @@ namespace TorbeRa
             }
             rabaty = new byte[10];
             rabaty[0] = 255;
-            byte[] b = new byte[11];
-            try
-            {
-                b[0] = ESC;
-                b[1] = 0x15;
-                comm.port.DiscardInBuffer();
-                comm.port.Write(b, 0, 2);
-                System.Threading.Thread.Sleep(100);
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
-            }
-            catch (TimeoutException)
-            {
-                return;
-            }
-            if (b[0] == ACK) Array.Copy(b, 1, rabaty, 0, 10);
+            byte[] b = tetasw.rozkazStarszej(0x15, 10);
+            if (b != null) Array.Copy(b, 1, rabaty, 0, 10);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Threading;
 
 namespace TorbeRa
 {
@@ -14,9 +13,6 @@ namespace TorbeRa
     /// </summary>
     public class odczytStawekVAT
     {
-        private const byte ACK = 0x06;
-        private const byte ESC = 0x1B;
-
         public int stA = -1, stB, stC, stD, stE, stF, stG, stR, nrStR;
 
         public odczytStawekVAT()
@@ -31,21 +27,8 @@ namespace TorbeRa
 
         private void odczytStarszej()
         {
-            byte[] b = new byte[18];
-            try
-            {
-                comm.port.DiscardInBuffer();
-                comm.port.Write(new byte[] { ESC, 0x13 }, 0, 2);
-                Thread.Sleep(100);
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
-            }
-            catch (TimeoutException)
-            {
-                return;
-            }
-            if (b[0] != ACK) return;
-            zBajtow(b, 1);
+            byte[] b = tetasw.rozkazStarszej(0x13, 17);
+            if (b != null) zBajtow(b, 1);
         }
 
         /// <summary>

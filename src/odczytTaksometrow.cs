@@ -11,9 +11,6 @@ namespace TorbeRa
     // Rozkaz ESC 1A z tabeli poleceń odczytu w stubs/kasa.py: ACK, n, 8 x (10 + 6 + 10 znaków).
     public class odczytTaksometrow : Form
     {
-        private const byte ACK = 6;
-        private const byte ESC = 27;
-
         /// <summary>0 - odczyt nieudany</summary>
         public int status = 0;
         /// <summary>Indeks ostatniego używanego wiersza (wiersze 0..iloscWpisow).</summary>
@@ -36,22 +33,8 @@ namespace TorbeRa
 
         private void odczyt()
         {
-            byte[] b = new byte[210];
-            try
-            {
-                b[0] = ESC;
-                b[1] = 0x1A;
-                comm.port.DiscardInBuffer();
-                comm.port.Write(b, 0, 2);
-                System.Threading.Thread.Sleep(100);
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
-            }
-            catch (TimeoutException)
-            {
-                return;
-            }
-            if (b[0] != ACK) return;
+            byte[] b = tetasw.rozkazStarszej(0x1A, 209);
+            if (b == null) return;
             iloscWpisow = b[1] - 1;
             // Rekord taksometru: 10 znaków numeru rejestracyjnego, 6 bocznego, 10 nazwy.
             for (int i = 0; i < 8; i++)

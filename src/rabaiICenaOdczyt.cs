@@ -9,9 +9,6 @@ namespace TorbeRa
     // Starsza kasa: rozkaz ESC B4 z tabeli poleceń odczytu w stubs/kasa.py (ACK, flagi, bajt 2, bajt 3).
     public class rabaiICenaOdczyt
     {
-        private const byte ACK = 6;
-        private const byte ESC = 27;
-
         public int opcjaRabat = 0;
         public int opcjaCena = 255;
         public byte bajt2 = 0;
@@ -27,22 +24,8 @@ namespace TorbeRa
                 opcjaCena = cena ? 1 : 0;
                 return;
             }
-            byte[] b = new byte[4];
-            try
-            {
-                b[0] = ESC;
-                b[1] = 0xB4;
-                comm.port.DiscardInBuffer();
-                comm.port.Write(b, 0, 2);
-                System.Threading.Thread.Sleep(100);
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
-            }
-            catch (TimeoutException)
-            {
-                return;
-            }
-            if (b[0] != ACK) return;
+            byte[] b = tetasw.rozkazStarszej(0xB4, 3);
+            if (b == null) return;
             // Flagi jak w ESC B3: bit 0 rabaty, bit 1 cena umowna.
             opcjaRabat = Utils.isSet(b[1], 0) ? 1 : 0;
             opcjaCena = Utils.isSet(b[1], 1) ? 1 : 0;

@@ -214,7 +214,7 @@ namespace TorbeRa
         /// Starsze kasy: ESC i kod rozkazu, po 100 ms odpowiedź ACK i dlugosc bajtów danych;
         /// null bez ACK lub po przekroczeniu czasu.
         /// </summary>
-        public byte[] rozkazStarszej(byte kod, int dlugosc)
+        public static byte[] rozkazStarszej(byte kod, int dlugosc)
         {
             byte[] b = new byte[dlugosc + 1];
             try
