@@ -162,7 +162,7 @@ namespace TorbeRa.Tests
             Okna.komunikaty.Clear();
             string[] statusy;
             double sekundy = 0;
-            using (Kasa k = new Kasa("starsza", stan, "czas_wydruku=12", "naglowek.1=STARY"))
+            using (Kasa k = new Kasa("starsza", stan, "czas_wydruku=20", "naglowek.1=STARY"))
             {
                 try
                 {
@@ -177,7 +177,7 @@ namespace TorbeRa.Tests
                 Assert.Equal(status == "?" ? "STARY" : "FIRMA TAXI".PadRight(40), k["naglowek.1"]);
                 Assert.Equal(status == "?" ? "" : "UL. DŁUGA 1".PadRight(40), k["naglowek.2"]);
             }
-            Assert.True(stan == "drukuje=1" ? sekundy > 7 : sekundy < 7);   //wydruk kończy się ok. 6 s po kliknięciu
+            Assert.True(stan == "drukuje=1" ? sekundy > 10 : sekundy < 10);   //wydruk kończy się ok. 14 s po kliknięciu
             Assert.Equal(new[] { status }.Concat(Enumerable.Repeat("?", 16)), statusy);
             Assert.Equal(zaznaczone, rejestr.odczytRejestru("wymiana"));
             Assert.Equal(status == "?" ? new[] { "Skasowana pamięć RAM kasy" } : new string[0], Okna.komunikaty);
