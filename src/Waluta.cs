@@ -10,27 +10,17 @@ namespace TorbeRa
     public class Waluta
     {
         private const byte ACK = 6;
-        private const byte ESC = 27;
 
         public string dataZmianyWaluty = "";
         public string nazwaWaluty = "";
 
         public Waluta(tetasw owner)
         {
-            byte[] b = new byte[12];
+            byte[] b;
             try
             {
-                b[0] = ESC;
-                b[1] = 137;
-                b[2] = 0x22;
-                comm.port.DiscardInBuffer();
-                comm.port.Write(b, 0, 2);
-                System.Threading.Thread.Sleep(100);
-                comm.port.Write(b, 2, 1);
-                System.Threading.Thread.Sleep(100);
                 // ACK na ESC 89, potem YY MM DD (BCD), h h m m (cyfry), 3 litery, 00.
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
+                b = tetasw.podrozkaz89(0x22, 11);
             }
             catch (TimeoutException)
             {

@@ -10,27 +10,17 @@ namespace TorbeRa
     public class rownowartosc
     {
         private const byte ACK = 6;
-        private const byte ESC = 27;
 
         public string drukujRownowartosc = "0";
         public string numerWaluty = "0";
 
         public rownowartosc(tetasw owner)
         {
-            byte[] b = new byte[3];
+            byte[] b;
             try
             {
-                b[0] = ESC;
-                b[1] = 137;
-                b[2] = 0x24;
-                comm.port.DiscardInBuffer();
-                comm.port.Write(b, 0, 2);
-                System.Threading.Thread.Sleep(100);
-                comm.port.Write(b, 2, 1);
-                System.Threading.Thread.Sleep(100);
                 // ACK na ESC 89, potem flaga i numer.
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
+                b = tetasw.podrozkaz89(0x24, 2);
             }
             catch (TimeoutException)
             {

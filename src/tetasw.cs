@@ -216,20 +216,40 @@ namespace TorbeRa
         /// </summary>
         public static byte[] rozkazStarszej(byte kod, int dlugosc)
         {
-            byte[] b = new byte[dlugosc + 1];
             try
             {
                 comm.port.DiscardInBuffer();
                 comm.port.Write(new byte[] { ESC, kod }, 0, 2);
                 Thread.Sleep(100);
-                int n = 0;
-                while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
+                byte[] b = odpowiedzStarszej(dlugosc);
                 return b[0] == ACK ? b : null;
             }
             catch (TimeoutException)
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Starsze kasy: ESC 89, po 100 ms podrozkaz, po 100 ms odpowiedź: ACK i dlugosc bajtów
+        /// danych. Przekroczenie czasu przechodzi do wołającego.
+        /// </summary>
+        public static byte[] podrozkaz89(byte podrozkaz, int dlugosc)
+        {
+            comm.port.DiscardInBuffer();
+            comm.port.Write(new byte[] { ESC, 0x89 }, 0, 2);
+            Thread.Sleep(100);
+            comm.port.Write(new byte[] { podrozkaz }, 0, 1);
+            Thread.Sleep(100);
+            return odpowiedzStarszej(dlugosc);
+        }
+
+        private static byte[] odpowiedzStarszej(int dlugosc)
+        {
+            byte[] b = new byte[dlugosc + 1];
+            int n = 0;
+            while (n < b.Length) n += comm.port.Read(b, n, b.Length - n);
+            return b;
         }
 
         private int bajtStatusu(byte kod)
