@@ -165,6 +165,7 @@ namespace TorbeRa
             // 
             // dataPrzegladu
             // 
+            this.dataPrzegladu.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dataPrzegladu.Location = new System.Drawing.Point(160, 34);
             this.dataPrzegladu.MaxDate = new System.DateTime(2050, 12, 31, 0, 0, 0, 0);
             this.dataPrzegladu.MinDate = new System.DateTime(2016, 1, 1, 0, 0, 0, 0);

@@ -2914,6 +2914,8 @@ namespace TorbeRa
                 byte[] bufor = new byte[30];
                 for (int t = 1; t <= 2; t++)
                 {
+                    //waluta bez kursu jest pomijana
+                    if ((t == 1 ? kurs1 : kurs2) == "") continue;
                     //nr przelicznika (jmp)
                     byte jmp = 0;
                     //sprawdza przecinek i kropki
@@ -3041,9 +3043,6 @@ namespace TorbeRa
                 try
                 {
                     Directory.SetCurrentDirectory(Application.StartupPath);
-                    //kasuje pliki do odczytu
-                    foreach (string s in pliki)
-                        usunPlik(s);
                     using (ZipFile zip = ZipFile.Read(d.FileName))
                     {
                         if(zip.Comment==null || zip.Comment.IndexOf("TELNELIX Melviria")<0)
@@ -3059,6 +3058,9 @@ namespace TorbeRa
                                 return;
                             }
                         }
+                        //kasuje pliki do odczytu
+                        foreach (string s in pliki)
+                            usunPlik(s);
                         zip.ExtractAll(Application.StartupPath, ExtractExistingFileAction.OverwriteSilently);
                         Directory.SetCurrentDirectory(Application.StartupPath);
                     }

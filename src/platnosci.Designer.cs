@@ -88,6 +88,7 @@ namespace TorbeRa
             this.Column3.FillWeight = 20F;
             this.Column3.HeaderText = "Domyślna";
             this.Column3.Name = "Column3";
+            this.Column3.ReadOnly = true;
             // 
             // bOdczyt
             // 

@@ -104,7 +104,7 @@ namespace TorbeRa
         private void danePlatnosci_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
             DataGridViewCell cel = danePlatnosci.CurrentCell;
-            // Runs while a default box is being toggled. A row with an empty or null name cannot
+            // Runs when a default box is clicked. A row with an empty or null name cannot
             // become the default.
             if (cel.ColumnIndex == 2)
             {
@@ -160,7 +160,7 @@ namespace TorbeRa
 
         private void danePlatnosci_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
-
+            danePlatnosci_CurrentCellDirtyStateChanged(sender, e);
         }
 
         private void danePlatnosci_CellClick(object sender, DataGridViewCellEventArgs e)

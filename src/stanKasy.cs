@@ -15,6 +15,10 @@ namespace TorbeRa
         public stanKasy()
         {
             InitializeComponent();
+        }
+        private void stanKasy_Shown(object sender, EventArgs e)
+        {
+            // Started on Shown so the text box has a handle before ustawDane first reaches it.
             startW();
         }
         private void startW()

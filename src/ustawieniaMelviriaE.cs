@@ -372,7 +372,7 @@ namespace TorbeRa
                                                 tNazwaKorporacji.Text = LL;
                                                 break;
                                             case 'H':   // Automatyczny rabat
-                                                nAutomatycznyRabat.Text = LL;
+                                                nAutomatycznyRabat.Value = decimal.Parse(LL);
                                                 break;
                                         }
                                     }

@@ -12,10 +12,11 @@ The serial line is stdin/stdout (binary, unbuffered); stubs/kasa.sh runs this un
 on the far end of a pty.  Nothing but replies goes to stdout.  Set KASA_LOG=/path to get a debug
 log of every exchange (nothing is logged otherwise).
 
---model melviria : the STX protocol (Melviria E), /work/shared/protocol.md section 1, and the 'W'
-                   link probe.  ESC bytes are ignored (no reply).
---model starsza  : the older ESC protocol, section 2, plus the reads fixed below.  STX frames and
-                   the 'W' probe get no reply (so a caller can tell the two kinds apart).
+--model melviria : the STX protocol (Melviria E) as src/comm.cs speaks it, and the 'W' link
+                   probe.  ESC bytes are ignored (no reply).
+--model starsza  : the older ESC protocol as src/comm.cs speaks it, plus the reads fixed below.
+                   STX frames and the 'W' probe get no reply (so a caller can tell the two kinds
+                   apart).
 
 OLDER-REGISTER READ COMMANDS (not in src/; fixed here, the C# side uses exactly these).
 "Reply" is what the register writes, each reply in ONE write.  ACK = 06, NAK = 15.

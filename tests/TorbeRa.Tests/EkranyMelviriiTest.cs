@@ -57,6 +57,15 @@ namespace TorbeRa.Tests
             });
         }
 
+        /// <summary>Kliknięcie myszą w środek komórki siatki.</summary>
+        private static void klikMyszy(DataGridView d, int kolumna, int wiersz)
+        {
+            System.Drawing.Rectangle r = d.GetCellDisplayRectangle(kolumna, wiersz, false);
+            MouseEventArgs m = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+            foreach (string n in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                typeof(DataGridView).GetMethod(n, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { m });
+        }
+
         /// <summary>Czeka na wątek ekranu, obsługując w tym czasie komunikaty okien.</summary>
         private static void czekajNaWatek(Thread t)
         {
@@ -75,7 +84,9 @@ namespace TorbeRa.Tests
                     Assert.Equal("BON ŻŁOBKOWY", d[1, 3].Value);
                     Assert.True((bool)d[2, 3].Value);
                     d[1, 5].Value = "BLIK";
-                    for (int i = 0; i < d.RowCount; i++) d[2, i].Value = i == 5;
+                    klikMyszy(d, 2, 6);     // rodzaj bez nazwy nie zostaje domyślnym
+                    klikMyszy(d, 2, 5);
+                    Assert.Equal(new[] { false, false, false, false, false, true, false }, Enumerable.Range(0, d.RowCount).Select(i => (bool)d[2, i].Value));
                     Okna.komunikaty.Clear();
                     klik(f, "bZapis");
                     Assert.Equal(new[] { "Dane zostały zapisane prawidłowo" }, Okna.komunikaty);

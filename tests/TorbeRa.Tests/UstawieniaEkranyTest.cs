@@ -52,7 +52,7 @@ namespace TorbeRa.Tests
         [Fact]
         public void UstawieniaOgolneZapisIOdczyt()
         {
-            using (Kasa k = new Kasa("melviria"))
+            using (Kasa k = new Kasa("melviria", "ustawienia.bs.b=A0,00\\x1eB0,00\\x1eC0\\x1eG\\x1eH3"))
                 naEkranie(k, "mUstawieniaOgolne_Click", f =>
                 {
                     Assert.IsType<ustawieniaMelviriaE>(f);
@@ -73,7 +73,7 @@ namespace TorbeRa.Tests
                     Assert.Equal("E600\u001eF14400", k["ustawienia.xh.f"]);
                     Assert.StartsWith(" 1\u001e", k["ustawienia.yy.a"]);
                     Assert.EndsWith("H3", k["ustawienia.ya.b"]);
-                    Assert.Contains("\u001eGTaxi Łódź\u001e", k["ustawienia.bs.b"]);
+                    Assert.EndsWith("\u001eGTaxi Łódź\u001eH3", k["ustawienia.bs.b"]);   // automatyczny rabat z odczytu
 
                     czas.setValue(5);
                     platnosc.Value = 1;

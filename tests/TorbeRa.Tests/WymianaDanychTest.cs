@@ -90,8 +90,7 @@ namespace TorbeRa.Tests
             "stawka.nrR=2", "towar.3.stawka=2", "towar.12.stawka=8", "rabat.1=5", "rabat.10=30", "opcje.flagi=2",
             "opcje.bajt2=7", "opcje.bajt3=9", "wprowadzanie.a=1", "wprowadzanie.zwiekszczas=3", "wprowadzanie.wypr=4",
             "dodatki=1,2,3,0,0,0,0,0,9", "waluta.zmiana.data=2501011200", "waluta.zmiana.nazwa=USD",
-            "rownowartosc.drukuj=1", "rownowartosc.waluta=2", "waluta.1.nazwa=EUR", "waluta.1.kurs=4,3",
-            "waluta.2.nazwa=GBP", "waluta.2.kurs=5,125" };
+            "rownowartosc.drukuj=1", "rownowartosc.waluta=2", "waluta.1.nazwa=EUR", "waluta.1.kurs=4,3" };   //waluta 2 bez kursu
 
         /// <summary>Klucze stanu, które wymiana danych przenosi.</summary>
         private static readonly string[] przenoszone = { "naglowek.", "stopka.", "taksometr.", "stawka.", "towar.",
@@ -185,7 +184,7 @@ namespace TorbeRa.Tests
 
         /// <summary>
         /// Archiwum: pliki elementów i grafiki wymienione w nagGrE.txt i plikiGrE.txt w jednym zipie
-        /// z komentarzem programu, odtwarzane z niego; archiwum bez komentarza odrzucone.
+        /// z komentarzem programu, odtwarzane z niego; archiwum bez komentarza odrzucone, pliki zostają.
         /// Oba przyciski pracują w katalogu programu (Application.StartupPath).
         /// </summary>
         [Fact]
@@ -234,7 +233,7 @@ namespace TorbeRa.Tests
             Assert.Equal(pliki.Keys.OrderBy(n => n), wpisy);
             Assert.StartsWith("Plik stworzony przez program TELNELIX Melviria dnia ", komentarz[0]);
             Assert.Equal(pliki, odtworzone);
-            Assert.Equal("False", komentarz[1]);
+            Assert.Equal("True", komentarz[1]);
             Assert.Equal(new[] { "Dane zapisano prawidłowo", "Pliki zostały odtworzone", "Archiwum jest niepoprawne" }, Okna.komunikaty);
         }
     }
