@@ -285,7 +285,7 @@ namespace TorbeRa {
         /// <summary>
         /// The port is reopened at the start and always closed in finally, so the next command has
         /// to reopen it. If no reply is received, the switch falls through and the method returns
-        /// true.
+        /// false.
         /// </summary>
         private static bool drukujKopieSTX(int typ, int nrP, int nrK, String numerDoby) {
             try {
@@ -351,7 +351,8 @@ namespace TorbeRa {
             } finally {
                 zamknijPort();
             }
-            return true;
+            wyjscieRaportu = bladPolaczenia;
+            return false;
         }
 
         /// <summary>
@@ -882,9 +883,9 @@ namespace TorbeRa {
         /// </summary>
         private static void SendSequenceEStx(String[] dataFields) {
             try {
-                // This dereferences port before the null check below, so a port nulled by
-                // zamknijPort throws here and is reported through the catch.
-                if (!port.IsOpen) {
+                // A port nulled by zamknijPort after a receive failure is reopened here with the
+                // last used name.
+                if (port == null || !port.IsOpen) {
                     if (!otworzPort()) { bladPolaczenia = "Port nie istnieje lub został zamknięty"; return; }
                 }
                 if (port == null) { bladPolaczenia = "Port nie istnieje lub został zamknięty"; return; }
@@ -1121,7 +1122,7 @@ namespace TorbeRa {
                 "VMT", "A" + typ.ToString()
             };
             SendSequenceEStx(dataFields);
-            if (!receiveSTX()) return !checkError();
+            if (!receiveSTX()) return false;
             if (typ == testPamieciDane) {
                 odpowiedz = wartoscPola('B');
                 if (String.IsNullOrEmpty(odpowiedz)) {
@@ -1149,7 +1150,7 @@ namespace TorbeRa {
             if (receiveSTX()) {
                 lancuchStawek = wartoscPola('A');
                 return true;
-            } else return !checkError();
+            } else return false;
         }
 
         /// <summary>
@@ -1229,7 +1230,7 @@ namespace TorbeRa {
                 } finally {
                     comm.port.ReadTimeout = comm.timeout;
                 }
-            } else return !checkError();
+            } else return false;
         }
 
         public static bool odczytTowaru(int numer, ref string nazwa, ref string stawka) {

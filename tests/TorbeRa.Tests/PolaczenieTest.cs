@@ -77,5 +77,30 @@ namespace TorbeRa.Tests
                     finally { tetasw.automatycznieWyszukujPorty = false; o.Close(); }
                 });
         }
+
+        [Fact]
+        public void NieudanyOdbiorToBladAKolejnyRozkazOtwieraPort()
+        {
+            string s = null;
+            int t = comm.timeout;
+            comm.timeout = 1000;
+            try
+            {
+                using (Kasa k = new Kasa("melviria"))
+                    Assert.True(comm.otworzPort(k.port) && comm.polacz());
+                // starsza kasa nie odpowiada na STX: nieudany odbiór, nie poprzednia odpowiedź
+                using (Kasa k = new Kasa("starsza"))
+                {
+                    Assert.True(comm.otworzPort(k.port));
+                    Assert.False(comm.odczytStawekVAT(ref s));
+                    Assert.False(comm.testPamieci(1, ref s));
+                    Assert.False(comm.fiskalizacja());
+                }
+                // port zamknięty przez nieudany odbiór otwiera następny rozkaz
+                using (Kasa k = new Kasa("melviria"))
+                    Assert.True(comm.polacz());
+            }
+            finally { comm.timeout = t; }
+        }
     }
 }
