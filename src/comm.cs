@@ -434,7 +434,6 @@ namespace TorbeRa {
                     if (opEnd) {
                         System.Threading.Thread.Sleep(400);
                         port.DiscardInBuffer();
-                        zamknieciePliku();
                         return false;
                     }
                     String[] dataFields = new String[] {
@@ -506,8 +505,8 @@ namespace TorbeRa {
                         "fWR", "E"+idAktywnegoPlikuKatalogu, "G"+ blocks[i]
                     };
                     SendSequenceEStx(dataFields);
-                    if (!comm.receiveSTX()) return false;
-                    if (comm.checkError()) return false;
+                    if (!comm.receiveSTX()) { zamknieciePliku(); return false; }
+                    if (comm.checkError()) { zamknieciePliku(); return false; }
                     // F is the byte count the printer reports as written; progress follows that
                     // count, not the block size sent.
                     uint wszedl = uint.Parse(wartoscPola('F'));
@@ -1359,7 +1358,7 @@ namespace TorbeRa {
 
         /// <summary>
         /// Frames are written to the file as they arrive. The last 50 bytes are kept so that the
-        /// end of each frame can be checked. The stream is not closed if an exception is thrown.
+        /// end of each frame can be checked. The stream is closed also if an exception is thrown.
         /// </summary>
         private static bool receiveSTXReport(string nazwaPliku) {
             FileStream plik = File.OpenWrite(nazwaPliku);
@@ -1395,6 +1394,7 @@ namespace TorbeRa {
                                         koniec = true;
                                         break;
                                     }
+                                    break;
                                 }
                             }
                             if (koniec) break;
@@ -1407,6 +1407,7 @@ namespace TorbeRa {
                 if (readTotal == 0) { bladPolaczenia = "Timeout odbierania"; return false; }
                 return true;
             } catch (Exception e) {
+                plik.Close();
                 bladPolaczenia = e.Message;
                 return false;
             }
