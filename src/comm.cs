@@ -285,7 +285,7 @@ namespace TorbeRa {
         /// <summary>
         /// The port is reopened at the start and always closed in finally, so the next command has
         /// to reopen it. If no reply is received, the switch falls through and the method returns
-        /// true.
+        /// false.
         /// </summary>
         private static bool drukujKopieSTX(int typ, int nrP, int nrK, String numerDoby) {
             try {
@@ -351,7 +351,8 @@ namespace TorbeRa {
             } finally {
                 zamknijPort();
             }
-            return true;
+            wyjscieRaportu = bladPolaczenia;
+            return false;
         }
 
         /// <summary>
@@ -433,7 +434,6 @@ namespace TorbeRa {
                     if (opEnd) {
                         System.Threading.Thread.Sleep(400);
                         port.DiscardInBuffer();
-                        zamknieciePliku();
                         return false;
                     }
                     String[] dataFields = new String[] {
@@ -505,8 +505,8 @@ namespace TorbeRa {
                         "fWR", "E"+idAktywnegoPlikuKatalogu, "G"+ blocks[i]
                     };
                     SendSequenceEStx(dataFields);
-                    if (!comm.receiveSTX()) return false;
-                    if (comm.checkError()) return false;
+                    if (!comm.receiveSTX()) { zamknieciePliku(); return false; }
+                    if (comm.checkError()) { zamknieciePliku(); return false; }
                     // F is the byte count the printer reports as written; progress follows that
                     // count, not the block size sent.
                     uint wszedl = uint.Parse(wartoscPola('F'));
@@ -882,9 +882,9 @@ namespace TorbeRa {
         /// </summary>
         private static void SendSequenceEStx(String[] dataFields) {
             try {
-                // This dereferences port before the null check below, so a port nulled by
-                // zamknijPort throws here and is reported through the catch.
-                if (!port.IsOpen) {
+                // A port nulled by zamknijPort after a receive failure is reopened here with the
+                // last used name.
+                if (port == null || !port.IsOpen) {
                     if (!otworzPort()) { bladPolaczenia = "Port nie istnieje lub został zamknięty"; return; }
                 }
                 if (port == null) { bladPolaczenia = "Port nie istnieje lub został zamknięty"; return; }
@@ -1121,7 +1121,7 @@ namespace TorbeRa {
                 "VMT", "A" + typ.ToString()
             };
             SendSequenceEStx(dataFields);
-            if (!receiveSTX()) return !checkError();
+            if (!receiveSTX()) return false;
             if (typ == testPamieciDane) {
                 odpowiedz = wartoscPola('B');
                 if (String.IsNullOrEmpty(odpowiedz)) {
@@ -1149,7 +1149,7 @@ namespace TorbeRa {
             if (receiveSTX()) {
                 lancuchStawek = wartoscPola('A');
                 return true;
-            } else return !checkError();
+            } else return false;
         }
 
         /// <summary>
@@ -1229,7 +1229,7 @@ namespace TorbeRa {
                 } finally {
                     comm.port.ReadTimeout = comm.timeout;
                 }
-            } else return !checkError();
+            } else return false;
         }
 
         public static bool odczytTowaru(int numer, ref string nazwa, ref string stawka) {
@@ -1358,7 +1358,7 @@ namespace TorbeRa {
 
         /// <summary>
         /// Frames are written to the file as they arrive. The last 50 bytes are kept so that the
-        /// end of each frame can be checked. The stream is not closed if an exception is thrown.
+        /// end of each frame can be checked. The stream is closed also if an exception is thrown.
         /// </summary>
         private static bool receiveSTXReport(string nazwaPliku) {
             FileStream plik = File.OpenWrite(nazwaPliku);
@@ -1394,6 +1394,7 @@ namespace TorbeRa {
                                         koniec = true;
                                         break;
                                     }
+                                    break;
                                 }
                             }
                             if (koniec) break;
@@ -1406,6 +1407,7 @@ namespace TorbeRa {
                 if (readTotal == 0) { bladPolaczenia = "Timeout odbierania"; return false; }
                 return true;
             } catch (Exception e) {
+                plik.Close();
                 bladPolaczenia = e.Message;
                 return false;
             }
