@@ -43,14 +43,15 @@ namespace TorbeRa
 
         /// <summary>
         /// Called from the polling thread, so the label update is passed to the UI thread through
-        /// Invoke.
+        /// Invoke. Once the window has closed its handle is gone, Invoke throws and the text is
+        /// dropped.
         /// </summary>
         private void ustawCzas(String czas)
         {
             if (this.lCzas.InvokeRequired)
             {
                 ustawCzasDelegate d = new ustawCzasDelegate(ustawCzas);
-                this.lCzas.Invoke(d, new object[] { czas });
+                try { this.lCzas.Invoke(d, new object[] { czas }); } catch (InvalidOperationException) { }
             }
             else
                 lCzas.Text = czas;
@@ -94,7 +95,9 @@ namespace TorbeRa
                         comm.port.Write(ramka, 0, 2);
                         // Gives the register time to answer before reading.
                         Thread.Sleep(100);
-                        comm.port.Read(ramka, 2, 13);
+                        // Reads until all 13 bytes are in; a register that stops short ends in the
+                        // timeout below.
+                        for (int n = 0; n < 13; ) n += comm.port.Read(ramka, 2 + n, 13 - n);
 
                         if (ramka[2] == ACK)
                         {

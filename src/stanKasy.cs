@@ -33,7 +33,7 @@ namespace TorbeRa
         bool wTescie = false;
         /// <summary>
         /// Runs on the background thread and polls once a second until koncz is set. Any exception
-        /// ends polling silently.
+        /// ends polling with an error message, unless the window is being closed.
         /// </summary>
         public void pokazBajty()
         {
@@ -244,13 +244,13 @@ namespace TorbeRa
                     }
                     if (koncz) return;
                     ustawDane(s);
-                    this.Update();
                     
                     System.Threading.Thread.Sleep(1000);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                if (!koncz) blad(ex.Message);
             }
         }
         private decimal ostatniRaport()
@@ -294,6 +294,7 @@ namespace TorbeRa
             else
             {
                 daneOKasie.Text = s;
+                this.Update();
             }
         }
 
@@ -350,7 +351,7 @@ namespace TorbeRa
         /// Czyta status kasy
         /// </summary>
         /// <param name="d">[0] - numer zapytania (0 lub 1); po odczycie [0][1][2] - dane</param>
-        /// <returns>0xFF przy przekroczeniu czasu, w przeciwnym razie 0</returns>
+        /// <returns>0xFF przy przekroczeniu czasu lub braku ACK, w przeciwnym razie 0</returns>
         private byte getByteS2(byte[] d)
         {
             try
@@ -376,9 +377,8 @@ namespace TorbeRa
                 }
                 else
                 {
-                    // A reply without ACK still returns 0, and in that case d keeps its old
-                    // contents.
-                    return 0;
+                    // A reply without ACK is treated like a timeout; d keeps its old contents.
+                    return 0xFF;
                 }
             }
             catch (TimeoutException)
@@ -392,7 +392,14 @@ namespace TorbeRa
         /// <param name="s">Komunikat do wyswietlenia</param>
         private void blad(string s)
         {
-            MessageBox.Show(this, s, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            // Called from the polling thread, so the message box is shown on the UI thread.
+            if (this.InvokeRequired)
+            {
+                stanKasy.ustawDaneDelegate d = blad;
+                this.Invoke(d, new object[] { s });
+            }
+            else
+                MessageBox.Show(this, s, "Błąd", MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         private int ostatniRekord()
         {
