@@ -50,10 +50,15 @@ namespace TorbeRa
                 }
                 else
                 {
-                    // The date arrives as YYMMDD with the year taken as 2000+YY. For example,
-                    // "310705" becomes 5 July 2031.
-                    DateTime dz = new DateTime(2000 + Int32.Parse(data.Substring(0, 2)), Int32.Parse(data.Substring(2, 2)), Int32.Parse(data.Substring(4, 2)));
-                    dataPrzegladu.Value = dz;
+                    // The date arrives as YYMMDD with the year taken as 2000+YY, within the
+                    // picker's range. For example, "310705" becomes 5 July 2031. A malformed date
+                    // is reported and the note is still shown.
+                    try
+                    {
+                        DateTime dz = new DateTime(2000 + Int32.Parse(data.Substring(0, 2)), Int32.Parse(data.Substring(2, 2)), Int32.Parse(data.Substring(4, 2)));
+                        dataPrzegladu.Value = dz;
+                    }
+                    catch (Exception) { blad("Nieprawidłowa data w kasie: " + data); }
                     tOpisPrzegladu.Text = opis;
                 }
             }
@@ -72,7 +77,7 @@ namespace TorbeRa
             }
             string opis = tOpisPrzegladu.Text;
             // Formats the date as YYMMDD to match the read side. For example, 5 July 2031 gives
-            // "310705". The picker's 2016–2050 range keeps Year % 100 unambiguous with the 2000+YY
+            // "310705". The picker's 2000–2099 range keeps Year % 100 unambiguous with the 2000+YY
             // reading.
             string data = string.Format("{0:00}{1:00}{2:00}", dataPrzegladu.Value.Year % 100, dataPrzegladu.Value.Month, dataPrzegladu.Value.Day);
             bool result = false;
@@ -167,8 +172,8 @@ namespace TorbeRa
             // 
             this.dataPrzegladu.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.dataPrzegladu.Location = new System.Drawing.Point(160, 34);
-            this.dataPrzegladu.MaxDate = new System.DateTime(2050, 12, 31, 0, 0, 0, 0);
-            this.dataPrzegladu.MinDate = new System.DateTime(2016, 1, 1, 0, 0, 0, 0);
+            this.dataPrzegladu.MaxDate = new System.DateTime(2099, 12, 31, 0, 0, 0, 0);
+            this.dataPrzegladu.MinDate = new System.DateTime(2000, 1, 1, 0, 0, 0, 0);
             this.dataPrzegladu.Name = "dataPrzegladu";
             this.dataPrzegladu.Size = new System.Drawing.Size(200, 20);
             this.dataPrzegladu.TabIndex = 1;

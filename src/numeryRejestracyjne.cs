@@ -52,16 +52,15 @@ namespace TorbeRa {
 			InitializeComponent();
 			owner=o;
 			ot=new odczytTaksometrow();
-			// With status 0 the label and box arrays are left unfilled and no device data is
-			// loaded.
-			if(ot.status==0)
-				return;
 			nazwy[0]=nT1; nazwy[1]=nT2; nazwy[2]=nT3; nazwy[3]=nT4;
 			nazwy[4]=nT5; nazwy[5]=nT6; nazwy[6]=nT7; nazwy[7]=nT8;
 			numeryR[0]=nR1; numeryR[1]=nR2; numeryR[2]=nR3; numeryR[3]=nR4;
 			numeryR[4]=nR5; numeryR[5]=nR6; numeryR[6]=nR7; numeryR[7]=nR8;
 			numeryB[0]=nB1; numeryB[1]=nB2; numeryB[2]=nB3; numeryB[3]=nB4;
 			numeryB[4]=nB5; numeryB[5]=nB6; numeryB[6]=nB7; numeryB[7]=nB8;
+			// With status 0 no device data is loaded and the boxes stay empty.
+			if(ot.status==0)
+				return;
 			for(int i=0; i<8; i++) {
 				nazwy[i].Text=ot.nazwyTaksometrow[i].Text;
 				// Rows up to and including index iloscWpisow are filled; rows above it are

@@ -102,8 +102,8 @@ namespace TorbeRa
                 wpisuje = true;
                 if ((numerRodzaju < 0) || (numerRodzaju >= ILOSCRODZAJOW))
                     return;
-                // Nothing is loaded before the first successful read.
-                if (maxRabaty[0] == null)
+                // Nothing is loaded for a category that was neither read nor edited yet.
+                if (maxRabaty[numerRodzaju] == null)
                     return;
                 // The discount string must parse as a decimal within the control's 0–99 range.
                 nMaxRabat.Value = Decimal.Parse(maxRabaty[numerRodzaju]);
@@ -220,8 +220,8 @@ namespace TorbeRa
 
         private void nazwyRodzajow_CellClick(object sender, DataGridViewCellEventArgs e)
         {
-            // Clicking the number button clears that category's name.
-            if (e.ColumnIndex == 0)
+            // Clicking the number button clears that category's name; the header row (-1) has none.
+            if (e.ColumnIndex == 0 && e.RowIndex >= 0)
                 nazwyRodzajow[1,e.RowIndex].Value = "";
         }
 

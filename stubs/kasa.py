@@ -48,7 +48,8 @@ printing or without paper; ESC 9D of a row outside 1..4 and ESC 11 of an item ou
 NAK; ESC 9C answers 01 for a bad row; ESC 12 answers 01 for a rate outside 0..9983/16384/32768
 or nrStR > 7; ESC 10 answers 02 (and stores nothing) if a rate is outside 1..8; ESC 89 2F with
 rate 0 clears that currency; 89 30 answers one byte 01 when no rate is stored; unknown commands
-get NAK.  Status bytes are built from the state (below).
+get NAK, and so do the commands listed in the state key `odmowa` (hex codes, comma-separated, e.g.
+odmowa=1A).  Status bytes are built from the state (below).
 
 STX model notes: every request's CRC (CRC-16/ARC, 4 uppercase hex digits) is checked; a bad one
 gets error 1.  Replies echo the request id.  Error codes and their YER texts: see ERRORS below.
@@ -1173,7 +1174,7 @@ class Starsza(Register):
             c = c[0]
             h = getattr(self, 'e_%02X' % c, None)
             log('ESC %02X' % c)
-            if h is None:
+            if h is None or '%02X' % c in self.st.get('odmowa').split(','):
                 L.send([NAK])
             else:
                 h()

@@ -154,17 +154,23 @@ namespace TorbeRa.Tests
             }
         }
 
+        /// <summary>Najpierw odczyt daty zapisanej w kasie: sprzed 2016 roku albo uszkodzonej.</summary>
         [Theory]
-        [InlineData("mPrzegladOkresowy", "ustawienia.yy.c", "B", "C")]
-        [InlineData("mLegalizacja", "ustawienia.bs.b", "E", "F")]
-        public void DataPrzegladuLegalizacjiZapisOdczytKasowanie(string pozycja, string klucz, string d, string o)
+        [InlineData("mPrzegladOkresowy", "ustawienia.yy.c", "B", "C", "140301")]
+        [InlineData("mLegalizacja", "ustawienia.bs.b", "E", "F", "1403")]
+        public void DataPrzegladuLegalizacjiZapisOdczytKasowanie(string pozycja, string klucz, string d, string o, string stara)
         {
-            using (Kasa k = new Kasa("melviria", "zwora=1"))
+            using (Kasa k = new Kasa("melviria", "zwora=1", klucz + "=" + d + stara + "\\x1e" + o + "Stary opis"))
             {
                 zMenu(k, pozycja, f =>
                 {
                     DateTimePicker data = pole<DateTimePicker>(f, "dataPrzegladu");
                     TextBox opis = pole<TextBox>(f, "tOpisPrzegladu");
+                    Okna.komunikaty.Clear();
+                    klik(f, "bOdczyt");
+                    Assert.Equal("Stary opis", opis.Text);
+                    if (stara.Length == 6) Assert.Equal(new DateTime(2014, 3, 1), data.Value.Date);
+                    else Assert.Equal(new[] { "Nieprawidłowa data w kasie: 1403" }, Okna.komunikaty);
                     data.Value = new DateTime(2031, 7, 5);
                     opis.Text = "Stacja kontroli nr 7";
                     Okna.komunikaty.Clear();
@@ -221,6 +227,27 @@ namespace TorbeRa.Tests
                     czekajNaWatek(w);
                 });
             }
+        }
+
+        /// <summary>Kasa nie odpowiada przy otwarciu rodzajów kierowców; wybór innego rodzaju.</summary>
+        [Fact]
+        public void RodzajeKierowcowBezOdczytuPrzyOtwarciu()
+        {
+            comm.zamknijPort();
+            Okna.wykonaj(() =>
+            {
+                tetasw o = new tetasw();
+                o.Show();
+                rodzajeKierowcow f = new rodzajeKierowcow();
+                f.Show(o);
+                try
+                {
+                    DataGridView n = pole<DataGridView>(f, "nazwyRodzajow");
+                    n.CurrentCell = n[1, 2];
+                    Assert.Equal(2, n.CurrentCell.RowIndex);
+                }
+                finally { f.Close(); o.Close(); }
+            });
         }
 
         [Fact]

@@ -98,6 +98,27 @@ namespace TorbeRa.Tests
             }
         }
 
+        /// <summary>Kasa odmawia odczytu taksometrów: pola puste, wpisany numer i tak trafia do kasy.</summary>
+        [Fact]
+        public void NumeryRejestracyjneBezOdczytu()
+        {
+            using (Kasa k = new Kasa("starsza", "odmowa=1A"))
+            {
+                Okna.wykonaj(() =>
+                {
+                    tetasw o = polacz(k);
+                    Okna.dialog = wPetli(f =>
+                    {
+                        try { if (f is numeryRejestracyjne) { pole<TextBox>(f, "nR1").Text = "WX1"; klik(f, "pZapisz"); } }
+                        finally { f.Close(); }
+                    });
+                    try { menu(o, "mNumeryRejestracyjne"); }
+                    finally { Okna.dialog = null; o.Close(); }
+                });
+                Assert.Equal("WX1       ", k["taksometr.1.rejestracja"]);
+            }
+        }
+
         [Fact]
         public void KursyWalutPokazujeIZapisuje()
         {
