@@ -70,11 +70,13 @@ namespace TorbeRa
 
             if (nazwaPliku=="") return;
             long d=0;
+            byte[] dane=null;
             if (comm.rozmiarPliku(nazwaPliku,ref d,false))
             {
                 // The buffer is sized from the length reported by the device; comm.odczytPliku
-                // fills it by reference and may replace it.
-                daneBitmapy=new byte[d];
+                // fills it by reference and may replace it. It replaces daneBitmapy only once it
+                // holds a valid bitmap.
+                dane=new byte[d];
             } else {
                 blad ("Błąd:\n"+comm.bladPolaczenia);
                 return;
@@ -86,7 +88,7 @@ namespace TorbeRa
                 {
                     bool wynik=false;
                     new System.Threading.Thread (delegate() {
-                        wynik=comm.odczytPliku(nazwaPliku, ref daneBitmapy, false);
+                        wynik=comm.odczytPliku(nazwaPliku, ref dane, false);
                     }).Start();
                     DialogResult result = progress.ShowDialog(this);
                     // On Abort the method returns before the save buttons are enabled, so a
@@ -99,27 +101,28 @@ namespace TorbeRa
                     if (wynik)
                     {
                         // GDI+ keeps the source file open for the life of a Bitmap built from a
-                        // path, so the image is loaded from a temporary copy of the downloaded
-                        // bytes rather than from the buffer.
+                        // path, so the image is copied from a temporary file of the downloaded
+                        // bytes, which is then deleted.
                         string p = System.IO.Path.GetTempFileName();
-                        File.WriteAllBytes(p, daneBitmapy);
+                        File.WriteAllBytes(p, dane);
                     
-                        this.nazwaPliku=nazwaPliku;
                         lNazwaPliku.Text = nazwaPliku;
                         try
                         {
-                            pictureBox.Image = new Bitmap(p); 
+                            if (pictureBox.Image!=null) pictureBox.Image.Dispose();
+                            using (Bitmap bmp = new Bitmap(p)) pictureBox.Image = new Bitmap(bmp);
                         } catch {
                             pictureBox.Image=null;
                             lNazwaPliku.Text="";
                             blad ("Pobrany plik nie jest prawidłową bitmapą.");
                             return;
-                        }
+                        } finally { File.Delete(p); }
+                        this.nazwaPliku=nazwaPliku;
+                        daneBitmapy=dane;
                         info("Plik został odczytany prawidłowo");
-                    } else blad ("Błąd odczytu pliku:\n"+comm.bladPolaczenia);
+                    } else { blad ("Błąd odczytu pliku:\n"+comm.bladPolaczenia); return; }
                 }
-                // This line is reached even when the read fails or the bitmap is rejected, so both
-                // save buttons are then enabled for whatever daneBitmapy holds.
+                // Reached only after a valid bitmap has been read.
                 bZapisDoPliku.Enabled=bZapiszDoDkasy.Enabled=true;
             }
         }
@@ -138,7 +141,8 @@ namespace TorbeRa
             {
                 try
                 {
-                    Bitmap bmp = new Bitmap (openFileDialog.FileName);
+                    // Loaded from the bytes, not the path, so the file is not kept open.
+                    Bitmap bmp = new Bitmap (new MemoryStream (File.ReadAllBytes (openFileDialog.FileName)));
                     // Only 8-bit indexed bitmaps are accepted; the raw file bytes are then kept
                     // unchanged for upload.
                     if (bmp.PixelFormat!=System.Drawing.Imaging.PixelFormat.Format8bppIndexed)
@@ -146,7 +150,7 @@ namespace TorbeRa
                         blad ("Należy wybrać bitmapę 8-bitową (256 kolorów)!");
                         return;
                     }
-                    pictureBox.Image = Image.FromFile(openFileDialog.FileName);
+                    pictureBox.Image = bmp;
                     // The bytes sent to the device are the file exactly as read from disk, not a
                     // re-encoded copy of the displayed image.
                     daneBitmapy=File.ReadAllBytes (openFileDialog.FileName);
@@ -234,7 +238,13 @@ namespace TorbeRa
             saveFileDialog.Title = "Zapisz plik bitmapy...";
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                File.WriteAllBytes (saveFileDialog.FileName,daneBitmapy);
+                try
+                {
+                    File.WriteAllBytes (saveFileDialog.FileName,daneBitmapy);
+                } catch (Exception ex) {
+                    blad (ex.Message);
+                    return;
+                }
                 info ("Plik został zapisany");
 
             }
@@ -244,9 +254,8 @@ namespace TorbeRa
         {
             string nazwa=wybranyPlik();
             if (nazwa=="") return;
-            // Assumes a four-character extension such as ".bmp"; the user edits only the stem and
-            // ".bmp" is added back. A name shorter than four characters makes Remove throw.
-            zmianaNazwy z=new zmianaNazwy(nazwa.Remove (nazwa.Length-4));
+            // The user edits only the stem, without the extension, and ".bmp" is added back.
+            zmianaNazwy z=new zmianaNazwy(Path.GetFileNameWithoutExtension (nazwa));
             if (z.ShowDialog (this)==DialogResult.OK)
             {
                 if (comm.zmianaNazwyPliku (nazwa,z.nazwa+".bmp"))

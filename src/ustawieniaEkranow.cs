@@ -282,7 +282,7 @@ namespace TorbeRa
                     polaEkranuBrakKursu.Items.Add(polaEkranu[polozenie]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranuBrakKursu.Items.Add(polaEkranu[16] + " (" + plik.nazwa.Replace(".bmp", "") + ")");
+                    polaEkranuBrakKursu.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
                 
                 polaEkranuBrakKursu.Dock = DockStyle.Fill;
                 polaEkranuBrakKursu.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -297,7 +297,7 @@ namespace TorbeRa
                     polaEkranPoczatekKursu.Items.Add(polaEkranu[polozenie]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranPoczatekKursu.Items.Add(polaEkranu[16] + " (" + plik.nazwa.Replace(".bmp", "") + ")");
+                    polaEkranPoczatekKursu.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
 
                 polaEkranPoczatekKursu.Dock = DockStyle.Fill;
                 polaEkranPoczatekKursu.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -309,7 +309,7 @@ namespace TorbeRa
                     polaEkranKurs.Items.Add(polaEkranu[polozenie]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranKurs.Items.Add(polaEkranu[16] + " (" + plik.nazwa.Replace(".bmp", "") + ")");
+                    polaEkranKurs.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
 
                 polaEkranKurs.Dock = DockStyle.Fill;
                 polaEkranKurs.DropDownStyle = ComboBoxStyle.DropDownList;

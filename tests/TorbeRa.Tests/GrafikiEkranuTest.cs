@@ -68,12 +68,14 @@ namespace TorbeRa.Tests
             File.WriteAllBytes(plik, b);
             try
             {
-                using (Kasa k = new Kasa("melviria"))
+                using (Kasa k = new Kasa("melviria", "plik.taxi/zly.bmp=424D00"))
                     naEkranie(k, "mGrafikiEkranu_Click", f =>
                     {
                         Okna.dialog = dialogi(plik);
                         pole<Button>(f, "bOdczytZPliku").PerformClick();
                         Assert.Equal(nazwa, pole<Label>(f, "lNazwaPliku").Text);
+                        pole<Button>(f, "bOdczytZKasy").PerformClick();    // zły plik z kasy nie zastępuje danych z dysku
+                        Assert.Equal("Pobrany plik nie jest prawidłową bitmapą.", Okna.komunikaty.Last());
                         pole<Button>(f, "bZapiszDoDkasy").PerformClick();
                         Assert.Equal("Plik został zapisany prawidłowo", Okna.komunikaty.Last());
                         Assert.Equal(hex(b), k["plik.taxi/" + nazwa]);
