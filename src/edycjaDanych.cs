@@ -851,7 +851,9 @@ namespace TorbeRa
 				int i = comm.port.Read(command, 0, 2);
 				if(command[0] == ACK)
 				{
-					// Bit 3 of the status byte returned after ACK marks the device as fiscal.
+					// Bit 3 of the status byte returned after ACK marks the device as fiscal; a
+					// status byte missing from the first read is read on its own.
+					if(i < 2) comm.port.Read(command, 1, 1);
 					if(Utils.isSet(command[1], 3))
 						return kasaFiskalna;
 					else

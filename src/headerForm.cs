@@ -105,9 +105,10 @@ namespace TorbeRa
 							try { i = int.Parse(p[0]) - 1; }
 							catch
 							{
-								// The fifth unnumbered line (xx already incremented to 4 here...
-								// slot 4) that starts with "NIP" is moved to the last slot, which
-								// the header form reserves for the tax number.
+								// The fourth unnumbered line (xx already incremented to 4 here),
+								// the last one of an older register's header file (edycjaDanych),
+								// that starts with "NIP" is moved to the last slot, which the
+								// header form reserves for the tax number.
 								if (xx == 4 && p[0].Trim().StartsWith("NIP"))
 									i = 5;
 							}
@@ -325,8 +326,10 @@ namespace TorbeRa
 				string s = dg.nazwaPelna;
 				// Splits the full company name across lines at the last space that fits the
 				// current MaxLength (42, or 21 with wide print). Example: a 60-char name with a
-				// space at 38 gives 38 chars on line 1 and the remaining 21 on line 2.
-				while (s.Length > linieNaglowka[index].tLinia.MaxLength)
+				// space at 38 gives 38 chars on line 1 and the remaining 21 on line 2. At most
+				// three lines, so that postcode/city, street and NIP keep theirs; a longer rest
+				// stays whole in the third line.
+				while (index < linieNaglowka.Length - 4 && s.Length > linieNaglowka[index].tLinia.MaxLength)
 				{
 					string t = s.Substring(0, linieNaglowka[index].tLinia.MaxLength);
 					int n = t.LastIndexOf(' ');
@@ -338,9 +341,7 @@ namespace TorbeRa
 					s = s.Substring(t.Length).TrimStart();
 					index++;
 				}
-				// Name, postcode/city and street take index..index+2; a name needing four or more
-				// lines runs past slot 5 and throws, and three name lines put the street into the
-				// NIP slot before it is overwritten below.
+				// Name, postcode/city and street take index..index+2, at most slot 4.
 				linieNaglowka[index++].setTextTekst(s);
 				linieNaglowka[index++].setTextTekst(dg.adresKod + " " + dg.adresMiasto);
 				linieNaglowka[index++].setTextTekst(dg.adresUlica + " " + dg.adresNumer + (string.IsNullOrEmpty(dg.adresLokal) ? "" : "/" + dg.adresLokal));

@@ -50,7 +50,7 @@ namespace TorbeRa
 				string pole = p.Substring(1);
 				switch (p[0])
 				{
-					case 'A': this.Tag = int.Parse(pole); break;
+					case 'A': if (pole != "") this.Tag = int.Parse(pole); break;
 					case 'B': this.tLinia.Text = pole; break;
 					case 'C': this.cSzerokiGenerator.Checked = poleBitowa(pole); break;
 					case 'D': this.cWysokiGenerator.Checked = poleBitowa(pole); break;
@@ -84,8 +84,8 @@ namespace TorbeRa
 					string s = this.tLinia.Text;
 					if (cCentruj.Checked)
 						s = s.Trim();
-					if (s.Length > 21)
-						this.tLinia.Text = s.Substring(0, 21);
+					if (this.tLinia.Text.Length > 21)
+						this.tLinia.Text = s.Substring(0, Math.Min(s.Length, 21));
 				}
 			}
 			else
@@ -137,17 +137,17 @@ namespace TorbeRa
 			else
 			{
 
-				// With three or four fields data[3] or data[4] is past the array end and throws;
-				// the null checks only apply to present elements.
+				// With three or four fields a missing data[3] leaves the tall flag as it is and a
+				// missing data[4] centres the line, as a null one does.
 				if (!string.IsNullOrEmpty(data[0]))
 					this.Tag = int.Parse(data[0]);
 				if (data[1] != null)
 					this.tLinia.Text = data[1];
 				if (data[2] != null)
 					this.cSzerokiGenerator.Checked = data[2].Equals("1");
-				if (data[3] != null)
+				if (data.Length > 3 && data[3] != null)
 					this.cWysokiGenerator.Checked = data[3].Equals("1");
-				if (data[4] != null)
+				if (data.Length > 4 && data[4] != null)
 					this.cCentruj.Checked = data[4].Equals("1");
 				else
 					this.cCentruj.Checked = true;

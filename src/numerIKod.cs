@@ -55,7 +55,9 @@ namespace TorbeRa
         //**********************************************************************
         private void pZapisz_Click(object sender, EventArgs e)
         {
-            // Takes the first two characters of each box, which MaxLength caps at two.
+            // Takes the first two characters of each box, which MaxLength caps at two; with
+            // fewer in either box the click is ignored, as a rejected key is.
+            if (tKod.Text.Length < 2 || tNumer.Text.Length < 2) return;
             char[] dane = tKod.Text.ToCharArray();
             k1 = Utils.win2lat(dane[0]);
             k2 = Utils.win2lat(dane[1]);

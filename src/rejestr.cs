@@ -19,6 +19,7 @@ namespace TorbeRa
                 // "".
                 RegistryKey rKey = Registry.CurrentUser.OpenSubKey(klucz, false);
                 string result = (string)rKey.GetValue(key);
+                rKey.Close();
                 // An absent value reads as "", never null.
                 if (result == null)
                     result = "";
@@ -37,6 +38,7 @@ namespace TorbeRa
             {
                 rKey = Registry.CurrentUser.OpenSubKey(klucz, true);
                 rKey.SetValue(key, value, RegistryValueKind.String);
+                rKey.Close();
             }
             catch(Exception)
             {
@@ -44,6 +46,7 @@ namespace TorbeRa
                 // SetValue above throws on null.
                 rKey = Registry.CurrentUser.CreateSubKey(klucz);
                 rKey.SetValue(key, value, RegistryValueKind.String);
+                rKey.Close();
             }
         }
 
@@ -64,7 +67,7 @@ namespace TorbeRa
         }
         public static void usunDane()
         {
-            Registry.CurrentUser.DeleteSubKeyTree(klucz);
+            Registry.CurrentUser.DeleteSubKeyTree(klucz, false);
         }
     }
 }

@@ -365,12 +365,12 @@ namespace TorbeRa
 			if(!owner.pokazStatus(owner.protokol,true)) return;
 			for(int i=0; i<stawkiVAT.Length; i++)
 			{
-				// Only enabled (unchecked) fields must be filled; a checked field is sent as
-				// stawkaNiezdefiniowna whatever its text.
+				// Only enabled (unchecked) fields must be filled, with a number or the exempt text;
+				// a checked field is sent as stawkaNiezdefiniowna whatever its text.
 				if(!zaznaczenia[i].Checked)
-					if(stawkiVAT[i].Text=="")
+					if(stawkiVAT[i].Text=="" || stawkiVAT[i].Text!=zwolniona && !double.TryParse(stawkiVAT[i].Text, out double d))
 				{
-					owner.blad("Brak wpisanej wartości");
+					owner.blad(stawkiVAT[i].Text=="" ? "Brak wpisanej wartości" : "Błędna wartość stawki");
 					stawkiVAT[i].Focus();
 					blink(stawkiVAT[i],2);
 					return;
@@ -471,7 +471,7 @@ namespace TorbeRa
 			{
 				// double.Parse follows the current culture, so the comma in "23,00" is read as the
 				// decimal separator only under a culture that uses it; text that does not parse
-				// throws here. Rounded, since 100.0 * 8.2 is just below 820.
+				// is stopped by pZapisz_Click. Rounded, since 100.0 * 8.2 is just below 820.
 				double a=100.0 * double.Parse(s);
 				return (int) Math.Round(a);
 			}

@@ -199,6 +199,30 @@ namespace TorbeRa.Tests
             finally { File.Delete(p); }
         }
 
+        [Fact]
+        public void LinieBezKoncowychPolWczytane()
+        {
+            string p = tymczasowy();
+            File.WriteAllLines(p, new[] { "$1\tZakład Taksówek Łódź\t1", "$2\tul. Źródłowa 7\t0\t1" }, cp852);
+            try
+            {
+                using (Kasa k = new Kasa("melviria"))
+                    zMenu(k, "mNaglowek_Click", f =>
+                    {
+                        klik(f, "bOdczytZPliku");
+                        Assert.Empty(Okna.komunikaty);
+                        Assert.True(c<CheckBox>(linia(f, 1), "cSzerokiGenerator").Checked);
+                        Assert.Equal("ul. Źródłowa 7", linia(f, 2).tLinia.Text);
+                        Assert.True(c<CheckBox>(linia(f, 2), "cWysokiGenerator").Checked);
+
+                        headerLine h = new headerLine();
+                        h.ustawLinie(h.zwrocLinie().Split('\u001D'));
+                        Assert.Null(h.Tag);
+                    }, plik(p));
+            }
+            finally { File.Delete(p); }
+        }
+
         /// <summary>
         /// Zastępnik GUS ze stubs/ na porcie z adresGUS w ustawieniach testów (gdy port jest
         /// zajęty przez zastępnik z uruchom.sh, odpowiada tamten, z tymi samymi danymi).
@@ -237,6 +261,24 @@ namespace TorbeRa.Tests
                     klik(g, "bSzukaj");
                     klik(g, "bOK");
                 }));
+        }
+
+        [Fact]
+        public void DlugaNazwaZGusZostawiaAdresINip()
+        {
+            using (Kasa k = new Kasa("melviria"))
+                zMenu(k, "mNaglowek_Click", f =>
+                {
+                    for (int i = 1; i <= 6; i++) c<CheckBox>(linia(f, i), "cSzerokiGenerator").Checked = true;
+                    klik(f, "bPObierzZGUS");
+                    Assert.Equal(new[] { "02-677 Warszawa", "ul. Złota 1", "NIP 9512003408" }, Enumerable.Range(4, 3).Select(i => linia(f, i).tLinia.Text));
+                }, g =>
+                {
+                    daneGUS d = (daneGUS)g;
+                    d.nazwaPelna = "Miejskie Przedsiębiorstwo Taksówkowe Złota Taryfa Spółka z ograniczoną odpowiedzialnością";
+                    d.adresKod = "02-677"; d.adresMiasto = "Warszawa"; d.adresUlica = "ul. Złota"; d.adresNumer = "1"; d.NIP = "9512003408";
+                    g.DialogResult = DialogResult.OK;
+                });
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System.Linq;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +29,17 @@ namespace TorbeRa.Tests
             Assert.True(Utils.isSet(0x08, 3));
             Assert.False(Utils.isSet(0x08, 2));
             Assert.True(Utils.isSet(1 << 19, 19));
+        }
+
+        [Fact]
+        public void UsuniecieUstawienBezZapisanych()
+        {
+            // ustawienia (wspólne dla wszystkich procesów) wracają od razu po usunięciu
+            RegistryKey r = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\EL_Tetaserw");
+            string[] nazwy = r.GetValueNames(), wartosci = nazwy.Select(n => (string)r.GetValue(n)).ToArray();
+            r.Close();
+            try { rejestr.usunDane(); rejestr.usunDane(); }
+            finally { for (int i = 0; i < nazwy.Length; i++) rejestr.zapisRejestru(nazwy[i], wartosci[i]); }
         }
 
         [Fact]

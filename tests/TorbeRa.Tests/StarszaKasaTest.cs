@@ -174,9 +174,11 @@ namespace TorbeRa.Tests
         }
 
         [Theory]
-        [InlineData(true, "56", "AB")]
-        [InlineData(false, "12", "34")]
-        public void NumerKasyIKodOdsylanePoZapisz(bool zapisz, string numer, string kod)
+        [InlineData(true, "56", "AB", "56", "AB")]
+        [InlineData(false, "56", "AB", "12", "34")]
+        [InlineData(true, "5", "AB", "12", "34")]
+        [InlineData(true, "56", "", "12", "34")]
+        public void NumerKasyIKodOdsylanePoZapisz(bool zapisz, string nowyNumer, string nowyKod, string numer, string kod)
         {
             using (Kasa k = new Kasa("starsza", "kasa.numer=12", "operator.kod=34"))
             {
@@ -187,9 +189,10 @@ namespace TorbeRa.Tests
                     Okna.dialog = wPetli(f =>
                     {
                         ekran = pole<TextBox>(f, "tNumer").Text + "/" + pole<TextBox>(f, "tKod").Text;
-                        pole<TextBox>(f, "tNumer").Text = "56";
-                        pole<TextBox>(f, "tKod").Text = "AB";
+                        pole<TextBox>(f, "tNumer").Text = nowyNumer;
+                        pole<TextBox>(f, "tKod").Text = nowyKod;
                         klik(f, zapisz ? "pZapisz" : "pAnuluj");
+                        if (f.Visible) klik(f, "pAnuluj");
                     });
                     try { menu(o, "mNumerIKod"); }
                     finally { Okna.dialog = null; o.Close(); }

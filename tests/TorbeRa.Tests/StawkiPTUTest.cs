@@ -62,18 +62,22 @@ namespace TorbeRa.Tests
         }
 
         [Theory]
-        [InlineData("starsza", "fiskalna=1", "pZapisz", "Kasa jest w trybie fiskalnym.\r\nNie można wpisać stawek PTU!")]
-        [InlineData("melviria", "fiskalna=0", "pAnuluj", null)]
-        public void StawkiNieWyslaneGdyOdmowaLubAnuluj(string model, string stan, string przycisk, string komunikat)
+        [InlineData("starsza", "fiskalna=1", "7,00", "pZapisz", "Kasa jest w trybie fiskalnym.\r\nNie można wpisać stawek PTU!")]
+        [InlineData("melviria", "fiskalna=0", "7,00", "pAnuluj", null)]
+        [InlineData("starsza", "fiskalna=0", ",", "pZapisz", "Błędna wartość stawki")]
+        [InlineData("melviria", "fiskalna=0", "abc", "pZapisz", "Błędna wartość stawki")]
+        public void StawkiNieWyslaneGdyOdmowaLubAnuluj(string model, string stan, string tekst, string przycisk, string komunikat)
         {
             using (Kasa k = new Kasa(model, stan))
                 wykonaj(k, o =>
                 {
-                    Okna.dialog = f =>
+                    // z pętli okna, by zegar okien zamknął komunikat błędu, po którym okno zostaje otwarte
+                    Okna.dialog = f => f.BeginInvoke((Action)(() =>
                     {
-                        pole(f, "wStA").Text = "7,00";
+                        pole(f, "wStA").Text = tekst;
                         ((Button)pole(f, przycisk)).PerformClick();
-                    };
+                        f.Close();
+                    }));
                     menu(o, "mStawkiPTU");
                     Assert.Equal("23,00", k["stawka.A"]);
                     if (komunikat != null) Assert.Contains(komunikat, Okna.komunikaty);
