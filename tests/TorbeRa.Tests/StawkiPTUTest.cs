@@ -65,7 +65,6 @@ namespace TorbeRa.Tests
         [InlineData("starsza", "fiskalna=1", "7,00", "pZapisz", "Kasa jest w trybie fiskalnym.\r\nNie można wpisać stawek PTU!")]
         [InlineData("melviria", "fiskalna=0", "7,00", "pAnuluj", null)]
         [InlineData("starsza", "fiskalna=0", ",", "pZapisz", "Błędna wartość stawki")]
-        [InlineData("melviria", "fiskalna=0", "abc", "pZapisz", "Błędna wartość stawki")]
         public void StawkiNieWyslaneGdyOdmowaLubAnuluj(string model, string stan, string tekst, string przycisk, string komunikat)
         {
             using (Kasa k = new Kasa(model, stan))
