@@ -228,6 +228,7 @@ namespace TorbeRa
                                     catch (Exception ex)
                                     {
                                         blad("Błąd zapisu pliku:\n" + ex.Message);
+                                        d = false;
                                     }
                                 }
                             }
@@ -253,6 +254,7 @@ namespace TorbeRa
                                     odczytTaksometrow taksometry = new odczytTaksometrow();
                                     if (taksometry.status == 0)
                                     {
+                                        tk.Close();
                                         wpisz(t, "Błąd");
                                         continue;
                                     }
@@ -471,6 +473,11 @@ namespace TorbeRa
                                             break;
                                         }
                                     }
+                                    else
+                                    {
+                                        wpisz(t, "Błąd");
+                                        continue;
+                                    }
                                 }
                                 wpisz(t, "Odczyt OK");
                             }
@@ -532,14 +539,17 @@ namespace TorbeRa
                                             string kurs = "";
                                             if (!comm.odczytWaluty(i + 1, ref nazwa, ref kurs))
                                             {
-                                                blad("Błąd odczytu waluty numer " + (i + 1).ToString());
-                                                break;
+                                                tk.Close();
+                                                throw new Exception("Błąd odczytu waluty numer " + (i + 1).ToString());
                                             }
                                             wyn += "W" + i + "|" + nazwa + "|" + kurs + "\n";
                                         }
                                     }
                                     else
-                                        blad("Błąd odczytu ustawień:\n" + comm.bladPolaczenia);
+                                    {
+                                        tk.Close();
+                                        throw new Exception("Błąd odczytu ustawień:\n" + comm.bladPolaczenia);
+                                    }
                                 }
                                 tk.WriteLine(wyn);
 
@@ -566,6 +576,7 @@ namespace TorbeRa
                                 bool ok = comm.odczytUstawien(ref linie);
                                 if (!ok)
                                 {
+                                    tk.Close();
                                     blad("Błąd:\n" + comm.bladPolaczenia);
                                     break;
                                 }
@@ -605,8 +616,8 @@ namespace TorbeRa
                                         ok = comm.odczytUstawienEkranu(1, nrWyswietlacza, wiersz, ref nr, ref linia);
                                         if (!ok)
                                         {
-                                            blad("Błąd odczytu ustawień ekranu:\n" + comm.bladPolaczenia);
-                                            break;
+                                            tk.Close();
+                                            throw new Exception("Błąd odczytu ustawień ekranu:\n" + comm.bladPolaczenia);
                                         }
                                         wyn += nrWyswietlacza + "|" + wiersz + "|" + nr + "|" + linia + "\n";
                                     }
@@ -639,6 +650,7 @@ namespace TorbeRa
                                     List<infoOpliku> nazwyPlikow = new List<infoOpliku>();
                                     if (!comm.infooPlikach(ref nazwyPlikow, true))
                                     {
+                                        tk.Close();
                                         blad("Błąd pobierania nazw plików\n" + comm.bladPolaczenia);
                                         return;
                                     }
@@ -663,18 +675,21 @@ namespace TorbeRa
                                         byte[] danePliku = new byte[nazwyPlikow[numerPliku].rozmiar];
                                         bool odczytOk = false;
                                         comm.opEnd = false;
-                                        new Thread(() =>
+                                        Thread watek = new Thread(() =>
                                         {
                                             odczytOk = comm.odczytPliku(nazwyPlikow[numerPliku].nazwa, ref danePliku, true);
-                                        }).Start();
-                                        while (!comm.opEnd)
+                                        });
+                                        watek.Start();
+                                        while (watek.IsAlive)
                                         {
                                             if (przerwij)
-                                                return;//przerwano operacje
+                                                comm.opEnd = true;//przerywa odczyt, wątek kończy się sam
                                             wpisz(t, "Odczyt pliku " + (numerPliku + 1) + " z " + nazwyPlikow.Count + " (" + (100 * comm.przeslanychBajtow / razem) + "%)");
                                             Application.DoEvents();
                                             Thread.Sleep(100);
                                         }
+                                        if (przerwij)
+                                            return;//przerwano operacje
                                         if (!odczytOk)
                                         {
                                             wpisz(t, "Błąd");
@@ -725,6 +740,7 @@ namespace TorbeRa
                                     List<infoOpliku> nazwyPlikow = new List<infoOpliku>();
                                     if (!comm.infooPlikach(ref nazwyPlikow, false))
                                     {
+                                        tk.Close();
                                         blad("Błąd pobierania nazw plików\n" + comm.bladPolaczenia);
                                         return;
                                     }
@@ -748,18 +764,21 @@ namespace TorbeRa
                                         byte[] danePliku = new byte[nazwyPlikow[numerPliku].rozmiar];
                                         bool odczytOk = false;
                                         comm.opEnd = false;
-                                        new Thread(() =>
+                                        Thread watek = new Thread(() =>
                                         {
                                             odczytOk = comm.odczytPliku(nazwyPlikow[numerPliku].nazwa, ref danePliku, false);
-                                        }).Start();
-                                        while (!comm.opEnd)
+                                        });
+                                        watek.Start();
+                                        while (watek.IsAlive)
                                         {
                                             if (przerwij)
-                                                return;//przerwano operacje
+                                                comm.opEnd = true;//przerywa odczyt, wątek kończy się sam
                                             wpisz(t, "Odczyt pliku " + (numerPliku + 1) + " z " + nazwyPlikow.Count + " (" + (100 * comm.przeslanychBajtow / razem) + "%)");
                                             Application.DoEvents();
                                             Thread.Sleep(100);
                                         }
+                                        if (przerwij)
+                                            return;//przerwano operacje
                                         if (!odczytOk)
                                         {
                                             wpisz(t, "Błąd");
@@ -906,6 +925,7 @@ namespace TorbeRa
                                     wyn += data + "\t" + nrZaplomba + "\n";
                                 else
                                 {
+                                    tk.Close();
                                     blad("Błąd: " + comm.bladPolaczenia);
                                     break;
                                 }
@@ -914,6 +934,7 @@ namespace TorbeRa
                                     wyn += data + "\t" + nrZaplomba + "\n";
                                 else
                                 {
+                                    tk.Close();
                                     blad("Błąd: " + comm.bladPolaczenia);
                                     break;
                                 }
@@ -1397,6 +1418,7 @@ namespace TorbeRa
                                     {
                                         blad("Błąd: " + comm.bladPolaczenia);
                                         wpisz(i, "Błąd");
+                                        break;
                                     }
                                 }
                             }
@@ -1440,11 +1462,14 @@ namespace TorbeRa
                                         {
                                             blad("Błąd: " + comm.bladPolaczenia);
                                             wpisz(i, "Błąd");
+                                            break;
                                         }
                                     }
                                     catch (Exception ex)
                                     {
                                         blad("Błąd odczytu pliku:\n" + ex.Message);
+                                        wpisz(i, "Błąd pliku");
+                                        break;
                                     }
                                 }
                             }
@@ -1664,10 +1689,7 @@ namespace TorbeRa
                                         int.Parse(dane[1]),//numer wiersza
                                         int.Parse(dane[2]),//opcja
                                         dane[3]))//zawartość
-                                    {
-                                        blad("Błąd zapisu ustawień ekranu:\n" + comm.bladPolaczenia);
-                                        break;
-                                    }
+                                        throw new Exception(comm.bladPolaczenia);
                                 }
                             }
                             catch (Exception ex)
@@ -1675,6 +1697,7 @@ namespace TorbeRa
                                 wpisz(i, "Błąd zapisu");
                                 comm.loguj(ex.ToString());
                                 blad("Błąd zapisu ustawień ekranu:\n" + ex.Message);
+                                break;
                             }
                             wpisz(i, "Zapis OK");
                             break;
@@ -1717,17 +1740,20 @@ namespace TorbeRa
                                     //wysłanie do kasy danych z bieżącego pliku
                                     comm.opEnd = false;
                                     wynik = false;
-                                    new Thread(() => {
+                                    Thread watek = new Thread(() => {
                                         wynik = comm.zapisPliku(nazwa, danePliku, true);
-                                    }).Start();
-                                    while (!comm.opEnd)
+                                    });
+                                    watek.Start();
+                                    while (watek.IsAlive)
                                     {
                                         if (przerwij)
-                                            return;//przerwano operacje
+                                            comm.opEnd = true;//przerywa zapis, wątek kończy się sam
                                         Application.DoEvents();
                                         wpisz(i, "Zapis pliku " + wczytanychPoprzednio + " z " + nazwyPlikow.Count + " (" + (100 * comm.przeslanychBajtow / razem) + "%)");
                                         Thread.Sleep(100);
                                     }
+                                    if (przerwij)
+                                        return;//przerwano operacje
                                     if (!wynik)
                                     {
                                         wpisz(i, "Błąd");
@@ -1789,18 +1815,21 @@ namespace TorbeRa
                                     //wysłanie do kasy danych z bieżącego pliku
                                     comm.opEnd = false;
                                     wynik = false;
-                                    new Thread(() =>
+                                    Thread watek = new Thread(() =>
                                     {
                                         wynik = comm.zapisPliku(nazwa, danePliku, false);
-                                    }).Start();
-                                    while (!comm.opEnd)
+                                    });
+                                    watek.Start();
+                                    while (watek.IsAlive)
                                     {
                                         if (przerwij)
-                                            return;//przerwano operacje
+                                            comm.opEnd = true;//przerywa zapis, wątek kończy się sam
                                         Application.DoEvents();
                                         wpisz(i, "Zapis pliku " + wczytanychPoprzednio + " z " + nazwyPlikow.Count + " (" + (100*comm.przeslanychBajtow/razem) + "%)");
                                         Thread.Sleep(100);
                                     }
+                                    if (przerwij)
+                                        return;//przerwano operacje
                                     if (!wynik)
                                     {
                                         wpisz(i, "Błąd");
@@ -2138,6 +2167,7 @@ namespace TorbeRa
             catch (Exception ex)
             {
                 blad(ex.Message);
+                return false;
             }
             return true;
         }
@@ -2831,6 +2861,7 @@ namespace TorbeRa
                 comm.port.DiscardInBuffer();
                 comm.port.Write(bufor, 0, 2);//wysyła żądanie programowania waluty
                 Thread.Sleep(100);
+                comm.port.Read(bufor, 0, 1);
                 if (bufor[0] == NAK)
                 {
                     blad("Operacja niedozwolona");
@@ -2885,6 +2916,7 @@ namespace TorbeRa
                 comm.port.DiscardInBuffer();
                 comm.port.Write(bufor, 0, 2);//wysyła żądanie programowania waluty
                 Thread.Sleep(100);
+                comm.port.Read(bufor, 0, 1);
                 if (bufor[0] == NAK)
                 {
                     blad("Nie można zapisać parametrów równowartości");
@@ -2952,6 +2984,7 @@ namespace TorbeRa
                     comm.port.DiscardInBuffer();
                     comm.port.Write(bufor, 0, 2);//wysyła żądanie programowania waluty
                     Thread.Sleep(100);
+                    comm.port.Read(bufor, 0, 1);
                     if (bufor[0] == NAK)
                     {
                         blad("Błąd przy zapisie kursów");

@@ -183,6 +183,45 @@ namespace TorbeRa.Tests
         }
 
         /// <summary>
+        /// Odczyt i zapis plików graficznych ekranów przerwany w trakcie przesyłania: kasa odpowiada
+        /// na następny odczyt (płatności), a przerwany zapis nie zostawia w kasie części pliku.
+        /// </summary>
+        [Theory]
+        [InlineData("pOdczyt", "Odczyt został przerwany")]
+        [InlineData("pZapis", "Zapis został przerwany")]
+        public void PrzerwanePrzesylaniePlikuZostawiaKaseGotowa(string przycisk, string komunikat)
+        {
+            string kat = nowyKatalog(), plik;
+            byte[] duzy = new byte[200000];
+            File.WriteAllText(Path.Combine(kat, "plikiGrE.txt"), "duzy.bmp\r\n");
+            File.WriteAllBytes(Path.Combine(kat, "duzy.bmp"), duzy);
+            rejestr.zapisRejestru("wymiana", string.Concat(Enumerable.Range(0, 17).Select(n => n == 12 ? "1|" : "0|")));
+            Okna.komunikaty.Clear();
+            string[] statusy;
+            using (Kasa k = new Kasa("melviria", przycisk == "pOdczyt" ? "plik.taxi/duzy.bmp=" + new string('0', 400000) : ""))
+            {
+                try
+                {
+                    statusy = wymiana(k, kat, f =>
+                    {
+                        Timer z = new Timer { Interval = 1000 };
+                        z.Tick += (s, e) => { z.Stop(); klik("pZamknij")(f); };
+                        z.Start();
+                        klik(przycisk)(f);
+                        pole<CheckBox[]>(f, "doOdczytu")[12].Checked = false;
+                        pole<CheckBox[]>(f, "doOdczytu")[13].Checked = true;
+                        klik("pOdczyt")(f);
+                    });
+                }
+                finally { Directory.Delete(kat, true); }
+                plik = k["plik.taxi/duzy.bmp"];
+            }
+            Assert.Equal("Odczyt OK", statusy[13]);
+            Assert.Equal(przycisk == "pOdczyt" ? 400000 : 0, (plik ?? "").Length);
+            Assert.Equal(new[] { komunikat }, Okna.komunikaty);
+        }
+
+        /// <summary>
         /// Archiwum: pliki elementów i grafiki wymienione w nagGrE.txt i plikiGrE.txt w jednym zipie
         /// z komentarzem programu, odtwarzane z niego; archiwum bez komentarza odrzucone, pliki zostają.
         /// Oba przyciski pracują w katalogu programu (Application.StartupPath).
