@@ -97,7 +97,7 @@ namespace TorbeRa
                         Thread.Sleep(100);
                         // Reads until all 13 bytes are in; a register that stops short ends in the
                         // timeout below.
-                        for (int n = 0; n < 13; ) n += comm.port.Read(ramka, 2 + n, 13 - n);
+                        Array.Copy(tetasw.odpowiedzStarszej(12), 0, ramka, 2, 13);
 
                         if (ramka[2] == ACK)
                         {

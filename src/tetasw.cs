@@ -244,7 +244,7 @@ namespace TorbeRa
             return odpowiedzStarszej(dlugosc);
         }
 
-        private static byte[] odpowiedzStarszej(int dlugosc)
+        public static byte[] odpowiedzStarszej(int dlugosc)
         {
             byte[] b = new byte[dlugosc + 1];
             int n = 0;
