@@ -88,14 +88,14 @@ namespace TorbeRa {
         /// existing target. The Archive attribute clears read-only beforehand. IO errors are
         /// swallowed and reported as false.
         /// </summary>
-        public static bool skasujPlik(string nTmp, bool backup) {
+        public static bool skasujPlik(string nazwaPliku, bool backup) {
             try {
-                if (File.Exists(nTmp)) {
-                    System.IO.File.SetAttributes(nTmp, System.IO.FileAttributes.Archive);
+                if (File.Exists(nazwaPliku)) {
+                    System.IO.File.SetAttributes(nazwaPliku, System.IO.FileAttributes.Archive);
                     if (backup) {
-                        skasujPlik(nTmp + ".bak", false);
-                        System.IO.File.Move(nTmp, nTmp + ".bak");
-                    } else System.IO.File.Delete(nTmp);
+                        skasujPlik(nazwaPliku + ".bak", false);
+                        System.IO.File.Move(nazwaPliku, nazwaPliku + ".bak");
+                    } else System.IO.File.Delete(nazwaPliku);
                 }
                 return true;
             } catch (Exception) {
@@ -822,7 +822,7 @@ namespace TorbeRa {
         public static bool testZlacza(System.IO.Ports.SerialPort port, ref string opisBledu) {
             try {
                 byte[] tmp = new byte[16];
-                tmp[0] = 2;
+                tmp[0] = (byte)TelnelixSTXProtocol.STX;
                 tmp[1] = (byte)'W';
                 Random r = new Random();
                 for (int i = 0; i < 8; i++) tmp[2 + i] = doHexa((byte)(r.Next() % 16));
@@ -835,7 +835,7 @@ namespace TorbeRa {
                 tmp[j++] = doHexa(crchl);
                 crchl = (byte)(crc >> 4);
                 tmp[j++] = doHexa(crchl);
-                tmp[j++] = 3;
+                tmp[j++] = (byte)TelnelixSTXProtocol.ETX;
 
                 port.Open();
                 port.DiscardInBuffer();
@@ -928,25 +928,25 @@ namespace TorbeRa {
 
                 // The extra room is 1 for STX, 2 for FS and its separator slot, and 4 for the CRC;
                 // ETX takes the final byte, written below.
-                byte[] clcBytes = new byte[commandBytes.Length + dataBytes.Length + 1 + 2 + 4];
-                clcBytes[0] = (byte)TelnelixSTXProtocol.STX;
+                byte[] frameBytes = new byte[commandBytes.Length + dataBytes.Length + 1 + 2 + 4];
+                frameBytes[0] = (byte)TelnelixSTXProtocol.STX;
                 dataOffset = 1;
-                Array.Copy(commandBytes, 0, clcBytes, dataOffset, commandBytes.Length);
+                Array.Copy(commandBytes, 0, frameBytes, dataOffset, commandBytes.Length);
                 dataOffset += commandBytes.Length;
-                clcBytes[dataOffset++] = (byte)TelnelixSTXProtocol.FS;
-                Array.Copy(dataBytes, 0, clcBytes, dataOffset, dataBytes.Length);
+                frameBytes[dataOffset++] = (byte)TelnelixSTXProtocol.FS;
+                Array.Copy(dataBytes, 0, frameBytes, dataOffset, dataBytes.Length);
 
                 // Length minus 6 leaves out STX, the four CRC bytes and ETX. Example: 3 command
                 // bytes and 10 data bytes give 20 total and a 14-byte CRC input.
-                byte[] crcBytes = new byte[clcBytes.Length - 6];
-                Array.Copy(clcBytes, 1, crcBytes, 0, crcBytes.Length);
+                byte[] crcBytes = new byte[frameBytes.Length - 6];
+                Array.Copy(frameBytes, 1, crcBytes, 0, crcBytes.Length);
                 byte[] crc = Crc16.ComputeChecksumBytes(crcBytes);
-                clcBytes[clcBytes.Length - 5] = (byte)crc[0];
-                clcBytes[clcBytes.Length - 4] = (byte)crc[1];
-                clcBytes[clcBytes.Length - 3] = (byte)crc[2];
-                clcBytes[clcBytes.Length - 2] = (byte)crc[3];
-                clcBytes[clcBytes.Length - 1] = (byte)TelnelixSTXProtocol.ETX;
-                portWrite(clcBytes, 0, clcBytes.Length);
+                frameBytes[frameBytes.Length - 5] = crc[0];
+                frameBytes[frameBytes.Length - 4] = crc[1];
+                frameBytes[frameBytes.Length - 3] = crc[2];
+                frameBytes[frameBytes.Length - 2] = crc[3];
+                frameBytes[frameBytes.Length - 1] = (byte)TelnelixSTXProtocol.ETX;
+                portWrite(frameBytes, 0, frameBytes.Length);
             } catch (Exception e) {
                 loguj(e.ToString());
                 bladPolaczenia = e.Message;
@@ -1012,8 +1012,7 @@ namespace TorbeRa {
             // If there is no FS, LastIndexOf returns -1 and the whole prefix, including STX, stays
             // in the first field.
             str = str.Substring(str.LastIndexOf((char)TelnelixSTXProtocol.FS) + 1);
-            String[] result = str.Split(new char[] { (char)TelnelixSTXProtocol.GS });
-            return result;
+            return str.Split(new char[] { (char)TelnelixSTXProtocol.GS });
         }
 
         public static bool polacz() {
@@ -1022,8 +1021,7 @@ namespace TorbeRa {
             };
             SendSequenceEStx(dataFields);
             if (receiveSTX()) {
-                String[] orginalData = split(dane);
-                foreach (string s in orginalData) {
+                foreach (string s in split(dane)) {
                     if (string.IsNullOrEmpty(s)) continue;
                     switch (s[0]) { 
                         case 'B':
@@ -1047,8 +1045,7 @@ namespace TorbeRa {
             };
             SendSequenceEStx(dataFields);
             if (receiveSTX()) {
-                String[] orginalData = split(dane);
-                foreach (String s in orginalData) {
+                foreach (String s in split(dane)) {
                     if (s.StartsWith("B")) {
                         return s.Substring(1);
                     }
@@ -1163,10 +1160,10 @@ namespace TorbeRa {
             // With the lump-sum rate at 16384, slot O (index 14) is set to "=". At 32768 nothing
             // is changed. Otherwise nrStR picks one of the slots H to O, with 1 meaning H at index
             // 7.
-            if (stR == 16384) {
+            if (stR == stawkiPodatku.stawkaZwolniona) {
                 dataFields[14] = "O=";
                 nazwaStawkiRyczaltowej = "R";
-            } else if (stR == 32768) {
+            } else if (stR == stawkiPodatku.stawkaNiezdefiniowna) {
             } else {
                 dataFields[nrStR + 6] = dataFields[nrStR + 6].Replace("?", zwrocStawke(stR));
                 nazwaStawkiRyczaltowej = (nrStR) + "R";
@@ -1179,8 +1176,8 @@ namespace TorbeRa {
         }
 
         private static string zwrocStawke(int w) {
-            if (w == 16384) return "=";
-            else if (w == 32768) return "?";
+            if (w == stawkiPodatku.stawkaZwolniona) return "=";
+            else if (w == stawkiPodatku.stawkaNiezdefiniowna) return "?";
             else return string.Format("{0:0.00}", w / 100f).Replace('.', ',');
         }
 
@@ -1284,20 +1281,20 @@ namespace TorbeRa {
 
 
         public static bool raportWgDat(int typ, int rok1, int miesiac1, int dzien1, int rok2, int miesiac2, int dzien2) {
-            String mscf = string.Format("FE{0:00}{1:00}{2:00}", rok1, miesiac1, dzien1) + RS + string.Format("F{0:00}{1:00}{2:00}", rok2, miesiac2, dzien2);
-            string[] df = new string[] { "RPR", "E" + typ.ToString(), mscf };
+            String zakres = string.Format("FE{0:00}{1:00}{2:00}", rok1, miesiac1, dzien1) + RS + string.Format("F{0:00}{1:00}{2:00}", rok2, miesiac2, dzien2);
+            string[] df = new string[] { "RPR", "E" + typ.ToString(), zakres };
             return raportOkresowy(df);
         }
 
         public static bool raportWgNumerow(int typ, int numer1, int numer2) {
-            String mscf = string.Format("FC{0:0000}", numer1) + RS + string.Format("D{0:0000}", numer2);
-            string[] df = new string[] { "RPR", "E" + typ.ToString(), mscf };
+            String zakres = string.Format("FC{0:0000}", numer1) + RS + string.Format("D{0:0000}", numer2);
+            string[] df = new string[] { "RPR", "E" + typ.ToString(), zakres };
             return raportOkresowy(df);
         }
         
         public static bool raportMiesieczny(int typ, int rok, int miesiac) {
-            String mscf = "FB" + string.Format("{0:00}{1:00}", rok, miesiac);
-            string[] df = new string[] { "RPR", "E" + typ.ToString(), mscf };
+            String zakres = "FB" + string.Format("{0:00}{1:00}", rok, miesiac);
+            string[] df = new string[] { "RPR", "E" + typ.ToString(), zakres };
             return raportOkresowy(df);
         }
 
@@ -1507,7 +1504,7 @@ namespace TorbeRa {
             }
         }
 
-        public static bool odczytTaksometru(int numerTaksometru, ref string numerRejestracyjny, ref string numerBoczny, ref string rodzacjTaksometru, ref string numerPodlaczonegoTaksometru) {
+        public static bool odczytTaksometru(int numerTaksometru, ref string numerRejestracyjny, ref string numerBoczny, ref string rodzajTaksometru, ref string numerPodlaczonegoTaksometru) {
             String[] dataFields = new string[] { 
                     "BLR", "A" + numerTaksometru.ToString()
                 };
@@ -1516,7 +1513,7 @@ namespace TorbeRa {
             else {
                 numerRejestracyjny = wartoscPola('C');
                 numerBoczny = wartoscPola('B');
-                rodzacjTaksometru = wartoscPola('D');
+                rodzajTaksometru = wartoscPola('D');
                 numerPodlaczonegoTaksometru = wartoscPola('E');
                 return true;
             }
