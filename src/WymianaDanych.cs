@@ -202,20 +202,20 @@ namespace TorbeRa
                             wpisz(t, "Odczyt...");
                             Update();
                             Thread.Sleep(100);
-                            bool d = false;
+                            bool naglowekOk = false;
                             if (!comm.kasaMelviriaE)
-                                d = odczytNaglowka(pliki[t]);
+                                naglowekOk = odczytNaglowka(pliki[t]);
                             else
                             {
-                                headerLine[] naglowekL = new headerLine[6];
+                                headerLine[] naglowekL = new headerLine[comm.iloscLiniiNaglowka];
                                 for (int i = 0; i < naglowekL.Length; i++)
                                     naglowekL[i] = new headerLine();
                                 //zapisuje do pliku nagłówka
                                 if (!comm.odczytNaglowka(naglowekL))
-                                    d = false;
+                                    naglowekOk = false;
                                 else
                                 {
-                                    d = true;
+                                    naglowekOk = true;
                                     try
                                     {
                                         using (StreamWriter tn = new StreamWriter(pliki[t], false, comm.codePage))
@@ -228,11 +228,11 @@ namespace TorbeRa
                                     catch (Exception ex)
                                     {
                                         blad("Błąd zapisu pliku:\n" + ex.Message);
-                                        d = false;
+                                        naglowekOk = false;
                                     }
                                 }
                             }
-                            if (!d)
+                            if (!naglowekOk)
                             {
                                 wpisz(t, "Błąd");
                                 continue;
@@ -318,23 +318,23 @@ namespace TorbeRa
                                 Update();
                                 Thread.Sleep(100);
                                 string[] towary = new string[13];
-                                byte towar = 255;
+                                byte numerStawki = 255;
                                 string naz = "";
                                 string nazwastawki = "";
                                 for (byte j = 1; j < towary.Length; j++)
                                 {
-                                    towar = odczytPozycji(j, ref naz, ref nazwastawki);
-                                    if (towar == 255)
+                                    numerStawki = odczytPozycji(j, ref naz, ref nazwastawki);
+                                    if (numerStawki == 255)
                                     {
                                         wpisz(t, "Błąd");
                                         break;
                                     }
-                                    if (comm.kasaMelviriaE && towar == (byte)8)
+                                    if (comm.kasaMelviriaE && numerStawki == 8)
                                         towary[j] = naz + "\t" + nazwastawki;
                                     else
-                                        towary[j] = naz + "\t" + towar;
+                                        towary[j] = naz + "\t" + numerStawki;
                                 }
-                                if (towar == 255) break;
+                                if (numerStawki == 255) break;
                                 wynik = towary[1] + "\n" + towary[2] + "\n" + towary[3] + "\n" + towary[4] + "\n" + towary[5] + "\n" + towary[6] + "\n" + towary[7] + "\n" + towary[8] + "\n" + towary[9] + "\n" + towary[10] + "\n" + towary[11] + "\n" + towary[12];
 
                                 usunPlik(pliki[t]);
@@ -516,12 +516,12 @@ namespace TorbeRa
                                 {
                                     string kursjpln = "";
                                     string nazwaWaluty = "";
-                                    bool pozwolenie = false;
+                                    bool drukujRownowartosc = false;
                                     bool naAutomat = false;
                                     bool programPodaje = false;
                                     string dataWaluta = "";
-                                    string kursjpln2 = "";
-                                    if (comm.odczytUstawienWaluty(ref pozwolenie, ref kursjpln2, ref nazwaWaluty, ref kursjpln, ref dataWaluta, ref naAutomat, ref programPodaje))
+                                    string przelicznik = "";
+                                    if (comm.odczytUstawienWaluty(ref drukujRownowartosc, ref przelicznik, ref nazwaWaluty, ref kursjpln, ref dataWaluta, ref naAutomat, ref programPodaje))
                                     {
                                         int rok = 2000 + int.Parse(dataWaluta.Substring(0, 2));
                                         int miesiac = int.Parse(dataWaluta.Substring(2, 2));
@@ -529,7 +529,7 @@ namespace TorbeRa
                                         int godzina = int.Parse(dataWaluta.Substring(6, 2));
                                         int minuta = int.Parse(dataWaluta.Substring(8, 2));
                                         wyn += string.Format("{0:00}{1:00}{2:00}{3:00}{4:00}\n{5}\n", rok % 100, miesiac, dzien, godzina, minuta, nazwaWaluty);
-                                        wyn += "E" + (pozwolenie ? "1" : "0") + "|" + kursjpln2 + "\n";
+                                        wyn += "E" + (drukujRownowartosc ? "1" : "0") + "|" + przelicznik + "\n";
                                         bool tylkoNaZadaniem = false;
                                         comm.odczytUstawienResztyWaluty(ref tylkoNaZadaniem);
                                         wyn += "R" + (tylkoNaZadaniem ? "1" : "0") + "\n";
@@ -573,8 +573,7 @@ namespace TorbeRa
                                 tk = new StreamWriter(pliki[t], false, comm.codePage);
 
                                 List<string> linie = new List<string>();
-                                bool ok = comm.odczytUstawien(ref linie);
-                                if (!ok)
+                                if (!comm.odczytUstawien(ref linie))
                                 {
                                     tk.Close();
                                     blad("Błąd:\n" + comm.bladPolaczenia);
@@ -609,7 +608,7 @@ namespace TorbeRa
                                 for (int nrWyswietlacza = 1; nrWyswietlacza <= 3; nrWyswietlacza++)
                                 {
                                     if (przerwij) return;//przerwano operacje
-                                    for (int wiersz = 1; wiersz <= 16; wiersz++)
+                                    for (int wiersz = 1; wiersz <= ustawieniaEkranow.ILOSC_POL; wiersz++)
                                     {
                                         int nr = 0;
                                         string linia = "";
@@ -822,7 +821,7 @@ namespace TorbeRa
 
                                 string wyn = "";
                                 string nazwa = "";
-                                for (int nrPlatnosci = 2; nrPlatnosci <= 7; nrPlatnosci++)
+                                for (int nrPlatnosci = 2; nrPlatnosci <= platnosci.ILOSCPLATNOSCI; nrPlatnosci++)
                                 {
                                     if (!comm.odczytPlatnosci(nrPlatnosci, ref nazwa))
                                         throw new Exception("Bład:\n" + comm.bladPolaczenia);
@@ -858,11 +857,11 @@ namespace TorbeRa
                                 for (int nrKierowcy = 1; nrKierowcy <= 10; nrKierowcy++)
                                 {
                                     string nazwa = "";
-                                    string rodzaj = "";
-                                    int kod = 0;
-                                    if (!comm.odczytKierowcy(nrKierowcy, ref nazwa, ref rodzaj, ref kod))
+                                    string haslo = "";
+                                    int numerRodzaju = 0;
+                                    if (!comm.odczytKierowcy(nrKierowcy, ref nazwa, ref haslo, ref numerRodzaju))
                                         throw new Exception("Błąd:\n" + comm.bladPolaczenia);
-                                    wyn += nazwa + "\t" + rodzaj + "\t" + kod + "\n";
+                                    wyn += nazwa + "\t" + haslo + "\t" + numerRodzaju + "\n";
                                 }
                                 tk.Write(wyn);
 
@@ -887,14 +886,14 @@ namespace TorbeRa
                                 tk = new StreamWriter(pliki[t], false, comm.codePage);
 
                                 string wyn = "";
-                                for (int i = 1; i <= 8; i++)
+                                for (int i = 1; i <= rodzajeKierowcow.ILOSCRODZAJOW; i++)
                                 {
-                                    string miasto = "";
-                                    string adres = "";
-                                    string dopisek = "";
-                                    if (!comm.odczytRodzaju(i, ref miasto, ref adres, ref dopisek))
+                                    string nazwa = "";
+                                    string uprawnienia = "";
+                                    string maxRabat = "";
+                                    if (!comm.odczytRodzaju(i, ref nazwa, ref uprawnienia, ref maxRabat))
                                         throw new Exception("Błąd:\n" + comm.bladPolaczenia);
-                                    wyn += miasto + "\t" + adres + "\t" + dopisek + "\n";
+                                    wyn += nazwa + "\t" + uprawnienia + "\t" + maxRabat + "\n";
                                 }
                                 tk.Write(wyn);
 
@@ -919,10 +918,10 @@ namespace TorbeRa
                                 tk = new StreamWriter(pliki[t], false, comm.codePage);
 
                                 string wyn = "";
-                                string data = ""; string nrZaplomba = "";
+                                string data = ""; string opis = "";
                                 //odczyt przeglądu
-                                if (comm.odczytUstawienPrzegladu(ref data, ref nrZaplomba))
-                                    wyn += data + "\t" + nrZaplomba + "\n";
+                                if (comm.odczytUstawienPrzegladu(ref data, ref opis))
+                                    wyn += data + "\t" + opis + "\n";
                                 else
                                 {
                                     tk.Close();
@@ -930,8 +929,8 @@ namespace TorbeRa
                                     break;
                                 }
                                 //odczyt legalizacji
-                                if (comm.odczytUstawienLegalizacji(ref data, ref nrZaplomba))
-                                    wyn += data + "\t" + nrZaplomba + "\n";
+                                if (comm.odczytUstawienLegalizacji(ref data, ref opis))
+                                    wyn += data + "\t" + opis + "\n";
                                 else
                                 {
                                     tk.Close();
@@ -1056,7 +1055,7 @@ namespace TorbeRa
                             }
                             else
                             {
-                                headerLine[] naglowekL = new headerLine[6];
+                                headerLine[] naglowekL = new headerLine[comm.iloscLiniiNaglowka];
                                 for (int l = 0; l < naglowekL.Length; l++)
                                     naglowekL[l] = new headerLine();
                                 //odczyt z pliku
@@ -1074,19 +1073,19 @@ namespace TorbeRa
                                             else
                                                 if (linia2.StartsWith("$"))
                                             {
-                                                string[] linie = linia2.Substring(1).Split('\t');
+                                                string[] pola = linia2.Substring(1).Split('\t');
                                                 int nr = m++;
                                                 try
                                                 {
-                                                    nr = int.Parse(linie[0]) - 1;
+                                                    nr = int.Parse(pola[0]) - 1;
                                                 }
                                                 catch
                                                 {
-                                                    if (m == 4 && linie[0].Trim().StartsWith("NIP"))
+                                                    if (m == 4 && pola[0].Trim().StartsWith("NIP"))
                                                         //jest to ostatnia linia więc taki wypadek trzeba uwzględnić
                                                         nr = 5;
                                                 }
-                                                naglowekL[nr].setLine(linie);
+                                                naglowekL[nr].setLine(pola);
                                             }
                                         }
                                         tn.Close();
@@ -1240,8 +1239,8 @@ namespace TorbeRa
                                 string s = "";
                                 for (int k = 0; k < stawieczki.Length; k++)
                                 {
-                                    string[] linie = stawieczki[k].Split('\t');
-                                    if (linie.Length > 1) s += linie[1] + "\t";
+                                    string[] pola = stawieczki[k].Split('\t');
+                                    if (pola.Length > 1) s += pola[1] + "\t";
                                 }
                                 wynik = zapisstTowarow(s.Trim());
                             }
@@ -1249,10 +1248,10 @@ namespace TorbeRa
                             {
                                 for (int k = 0; k < stawieczki.Length; k++)
                                 {
-                                    string[] stawa = stawieczki[k].Split('\t');
-                                    if (stawa.Length > 1)
+                                    string[] pola = stawieczki[k].Split('\t');
+                                    if (pola.Length > 1)
                                     {
-                                        string nazwaStawki = stawa[1].Trim();
+                                        string nazwaStawki = pola[1].Trim();
                                         if (nazwaStawki == "8")
                                             nazwaStawki = comm.nazwaStawkiRyczaltowej;
                                         wynik = comm.zapisTowaruBezNazwy((k + 1), nazwaStawki);
@@ -1402,7 +1401,7 @@ namespace TorbeRa
                                         if (k >= 0 && k < dodatkoweLinie.dodatki.Length)
                                         {
                                             stopkaL[nr].setLine(new string[]{
-                                            ((int)(nr+1)).ToString(),//numer wiersza
+                                            (nr+1).ToString(),//numer wiersza
                                             dodatkoweLinie.dodatki[k].Trim(),//tekst linii
                                             "0",//podkreślenie
                                             "0",//wysokość tekstu
@@ -1439,19 +1438,19 @@ namespace TorbeRa
                                                 string linia2 = tn.ReadLine();
                                                 if (linia2.StartsWith("$"))
                                                 {
-                                                    string[] linie = linia2.Substring(1).Split('\t');
+                                                    string[] pola = linia2.Substring(1).Split('\t');
                                                     int nr = m++;
                                                     try
                                                     {
-                                                        nr = int.Parse(linie[0]) - 1;
+                                                        nr = int.Parse(pola[0]) - 1;
                                                     }
                                                     catch
                                                     {
-                                                        if (m == 4 && linie[0].Trim().StartsWith("NIP"))
+                                                        if (m == 4 && pola[0].Trim().StartsWith("NIP"))
                                                             //jest to ostatnia linia więc taki wypadek trzeba uwzględnić
                                                             nr = 5;
                                                     }
-                                                    stopkaL[nr].setLine(linie);
+                                                    stopkaL[nr].setLine(pola);
                                                 }
                                             }
                                             tn.Close();
@@ -1521,19 +1520,19 @@ namespace TorbeRa
                                     if (linia2.StartsWith("A"))
                                     {
                                         //start(waluta(6),wartrown(7))
-                                        string[] parametryRownowazosci = linie[2].Split('|');
-                                        drukujRownowartosc = (parametryRownowazosci[0].Substring(1).Equals("1"));
-                                        if (parametryRownowazosci.Length > 1)
-                                            numerWaluty = parametryRownowazosci[1];
+                                        string[] parametryRownowartosci = linie[2].Split('|');
+                                        drukujRownowartosc = (parametryRownowartosci[0].Substring(1).Equals("1"));
+                                        if (parametryRownowartosci.Length > 1)
+                                            numerWaluty = parametryRownowartosci[1];
                                     }
                                     else
                                         if (linia2.StartsWith("E"))
                                     {
                                         //start(waluta(35),statewja(36),kodwaldew(37),menu(40),zaploszysk(41),malw(43),zmiananav(45))
-                                        string[] parametryRownowazosci = linie[2].Split('|');
-                                        drukujRownowartosc = (parametryRownowazosci[0].Substring(1).Equals("1"));
-                                        if (parametryRownowazosci.Length > 1)
-                                            przelicznik = parametryRownowazosci[1];
+                                        string[] parametryRownowartosci = linie[2].Split('|');
+                                        drukujRownowartosc = (parametryRownowartosci[0].Substring(1).Equals("1"));
+                                        if (parametryRownowartosci.Length > 1)
+                                            przelicznik = parametryRownowartosci[1];
                                     }
                                     else
                                         if (linia2.StartsWith("R"))
@@ -1545,13 +1544,13 @@ namespace TorbeRa
                                     else if (linia2.StartsWith("Z"))
                                     {
                                         //stan(waluta(6),kodwaldef(7),menu(40),zaploszysk(41),malw(43),zmiananav(62),zmiananap(63))=kodwaldef*10+nawiasy+1+2+8
-                                        string[] parametryRownowazosci = linia2.Substring(1).Split('|');
-                                        if (parametryRownowazosci.Length == 4)
+                                        string[] parametryRownowartosci = linia2.Substring(1).Split('|');
+                                        if (parametryRownowartosci.Length == 4)
                                         {
-                                            nazwa1 = parametryRownowazosci[0];
-                                            kurs1 = parametryRownowazosci[1];
-                                            nazwa2 = parametryRownowazosci[2];
-                                            kurs2 = parametryRownowazosci[3];
+                                            nazwa1 = parametryRownowartosci[0];
+                                            kurs1 = parametryRownowartosci[1];
+                                            nazwa2 = parametryRownowartosci[2];
+                                            kurs2 = parametryRownowartosci[3];
                                         }
                                     }
                                 }
@@ -1644,8 +1643,7 @@ namespace TorbeRa
                                                 polaczone += czesc;
                                         linijkiTab[k] = "bsa" + polaczone;
                                     }
-                                List<string> linijki = new List<string>(linijkiTab);
-                                if (comm.zapisUstawien(linijki))
+                                if (comm.zapisUstawien(new List<string>(linijkiTab)))
                                     wpisz(i, "Zapis OK");
                                 else
                                 {
@@ -1726,13 +1724,13 @@ namespace TorbeRa
                                         }
                                     }
                                 }
-                                int wczytanychPoprzednio = 0;
+                                int numerBiezacegoPliku = 0;
                                 bool wystapilBlad = false;
                                 //zamontowanie pamięci systemowej
                                 comm.zamontujSystem();
                                 foreach (string nazwa in nazwyPlikow)
                                 {
-                                    wczytanychPoprzednio++;
+                                    numerBiezacegoPliku++;
                                     if (przerwij)
                                         return;//przerwano operacje
                                     //wczytuje dane z pliku lub plików
@@ -1749,7 +1747,7 @@ namespace TorbeRa
                                         if (przerwij)
                                             comm.opEnd = true;//przerywa zapis, wątek kończy się sam
                                         Application.DoEvents();
-                                        wpisz(i, "Zapis pliku " + wczytanychPoprzednio + " z " + nazwyPlikow.Count + " (" + (100 * comm.przeslanychBajtow / razem) + "%)");
+                                        wpisz(i, "Zapis pliku " + numerBiezacegoPliku + " z " + nazwyPlikow.Count + " (" + (100 * comm.przeslanychBajtow / razem) + "%)");
                                         Thread.Sleep(100);
                                     }
                                     if (przerwij)
@@ -1798,16 +1796,15 @@ namespace TorbeRa
                                     if (File.Exists(linia2))
                                     {
                                         nazwyPlikow.Add(linia2);
-                                        FileInfo fff = new FileInfo(linia2);
-                                        razem += (uint)fff.Length;
+                                        razem += (uint)new FileInfo(linia2).Length;
                                     }
-                                int wczytanychPoprzednio = 0;
+                                int numerBiezacegoPliku = 0;
                                 bool wystapilBlad = false;
                                 //zamontowanie pamięci systemowej
                                 comm.zamontujSystem();
                                 foreach (string nazwa in nazwyPlikow)
                                 {
-                                    wczytanychPoprzednio++;
+                                    numerBiezacegoPliku++;
                                     if (przerwij)
                                         return;//przerwano operacje
                                     //wczytuje dane z pliku lub plików
@@ -1825,7 +1822,7 @@ namespace TorbeRa
                                         if (przerwij)
                                             comm.opEnd = true;//przerywa zapis, wątek kończy się sam
                                         Application.DoEvents();
-                                        wpisz(i, "Zapis pliku " + wczytanychPoprzednio + " z " + nazwyPlikow.Count + " (" + (100*comm.przeslanychBajtow/razem) + "%)");
+                                        wpisz(i, "Zapis pliku " + numerBiezacegoPliku + " z " + nazwyPlikow.Count + " (" + (100*comm.przeslanychBajtow/razem) + "%)");
                                         Thread.Sleep(100);
                                     }
                                     if (przerwij)
@@ -1870,7 +1867,7 @@ namespace TorbeRa
                                 int.TryParse(linieTab[linieTab.Length - 1], out domyslna);
 
                                 bool wystapilBlad = false;
-                                for (int j2 = 2; j2 <= 7; j2++)
+                                for (int j2 = 2; j2 <= platnosci.ILOSCPLATNOSCI; j2++)
                                 {
                                     if (j2 > linieTab.Length)
                                         break;
@@ -1923,9 +1920,9 @@ namespace TorbeRa
                                     string dana = linieTab[j2 - 1];
                                     if (String.IsNullOrEmpty(dana))
                                         continue;
-                                    string[] linia2 = dana.Split('\t');
-                                    if (linia2[0] != "")
-                                        if (!comm.zapisKierowcy(j2, linia2[0], linia2[1], int.Parse(linia2[2])))
+                                    string[] pola = dana.Split('\t');
+                                    if (pola[0] != "")
+                                        if (!comm.zapisKierowcy(j2, pola[0], pola[1], int.Parse(pola[2])))
                                         {
                                             wpisz(i, "Błąd");
                                             wystapilBlad = true;
@@ -1967,8 +1964,8 @@ namespace TorbeRa
                                     string dana = linieTab[j2 - 1];
                                     if (String.IsNullOrEmpty(dana))
                                         continue;
-                                    string[] linia2 = dana.Split('\t');
-                                    if (!comm.zapisRodzaju(j2, linia2[0], linia2[1], linia2[2]))
+                                    string[] pola = dana.Split('\t');
+                                    if (!comm.zapisRodzaju(j2, pola[0], pola[1], pola[2]))
                                     {
                                         wpisz(i, "Błąd");
                                         wystapilBlad = true;
@@ -2198,7 +2195,7 @@ namespace TorbeRa
                 comm.port.DiscardInBuffer();
                 bufor[0] = ESC;
                 bufor[1] = 17;
-                bufor[2] = (byte)numerTowaru;
+                bufor[2] = numerTowaru;
                 comm.port.Write(bufor, 0, 3);
                 Thread.Sleep(100);
                 int i = comm.port.Read(bufor, 0, 40);
@@ -2218,7 +2215,7 @@ namespace TorbeRa
         /// <returns>numer stawki vAT lub 255 w przypadku błędu</returns>
         byte wprowadzanie(out byte b2, out byte b3)
         {
-            byte[] bufor = { 27, 195, 0, 0, 0, 0 };
+            byte[] bufor = { ESC, 195, 0, 0, 0, 0 };
             b2 = 0; b3 = 0;
             try
             {
@@ -2289,7 +2286,7 @@ namespace TorbeRa
                     Thread.Sleep(100);
                     char[] tablicachar = new char[200];
                     int j = comm.port.Read(bufor, 0, 1);
-                    if (bufor[0] == 6)
+                    if (bufor[0] == ACK)
                     {
                         //przygotowanie linii
                         tablicachar = linie[t].ToCharArray();
@@ -2389,9 +2386,7 @@ namespace TorbeRa
         /// <returns></returns>
         string uzupelnij(string s1, byte ilosc)
         {
-            string s2 = new string(' ', ilosc);
-            string linijka = s1 + s2;
-            return linijka.Substring(0, ilosc);
+            return (s1 + new string(' ', ilosc)).Substring(0, ilosc);
         }
         /// <summary>
         /// zapis stawek vat
@@ -2495,7 +2490,7 @@ namespace TorbeRa
         /// <returns></returns>
         bool sprST(int stawka)
         {
-            if (stawka == 32768 || stawka == 16384)
+            if (stawka == stawkiPodatku.stawkaNiezdefiniowna || stawka == stawkiPodatku.stawkaZwolniona)
                 return true;
             if (stawka < 0 || stawka > 9983)
                 return false;
@@ -2562,9 +2557,9 @@ namespace TorbeRa
                 for (int j = 0; j < 12; j++)
                 {
                     //wypełnia bufor
-                    char[] charTabloc = towarNazwa[j + 1].ToCharArray();
-                    for (i = 3; i < charTabloc.Length; i++)
-                        bufor[i - 3] = Utils.win2lat(charTabloc[i]);
+                    char[] tablicachar = towarNazwa[j + 1].ToCharArray();
+                    for (i = 3; i < tablicachar.Length; i++)
+                        bufor[i - 3] = Utils.win2lat(tablicachar[i]);
                     bufor[28] = stawkaN[j];
                     comm.port.DiscardInBuffer();
                     comm.port.Write(bufor, 0, 29);
@@ -2628,7 +2623,7 @@ namespace TorbeRa
                 comm.port.Write(rozkaz, 0, 2);
                 Thread.Sleep(100);
                 comm.port.Read(rozkaz, 0, 1);
-                if (rozkaz[0] == 6)
+                if (rozkaz[0] == ACK)
                 {
                     comm.port.Write(bufor, 0, 10);
                     return true;
@@ -2683,7 +2678,7 @@ namespace TorbeRa
                     comm.port.Write(bufor, 0, 2);
                     Thread.Sleep(100);
                     comm.port.Read(bufor, 0, 1);
-                    if (bufor[0] == 6)
+                    if (bufor[0] == ACK)
                     {
                         comm.port.Write(bufor, 2, 3);
                         Thread.Sleep(100);
@@ -2732,7 +2727,7 @@ namespace TorbeRa
                 comm.port.Write(bufor, 0, 2);
                 Thread.Sleep(100);
                 int i = comm.port.Read(bufor, 0, 1);
-                if (bufor[0] == 6)
+                if (bufor[0] == ACK)
                 {
                     comm.port.DiscardInBuffer();
                     comm.port.Write(bufor, 2, 3);
@@ -2782,7 +2777,7 @@ namespace TorbeRa
                 comm.port.Write(bufor, 0, 11);
                 Thread.Sleep(100);
                 int i = comm.port.Read(bufor, 0, 1);
-                if (bufor[0] == 6)
+                if (bufor[0] == ACK)
                 {
                     return true;
                 }
@@ -2838,7 +2833,7 @@ namespace TorbeRa
             }
             try
             {
-                bufor[0] = 27;
+                bufor[0] = ESC;
                 bufor[1] = 91;
                 comm.port.DiscardInBuffer();
                 comm.port.Write(bufor, 0, 2);//wysyła żądanie programowania waluty
@@ -2855,7 +2850,7 @@ namespace TorbeRa
             try
             {
                 //odczytuje zmianę dekadową równowartości waluty
-                bufor[0] = 27;
+                bufor[0] = ESC;
                 bufor[1] = 137;
                 bufor[2] = 33;
                 comm.port.DiscardInBuffer();
@@ -2910,7 +2905,7 @@ namespace TorbeRa
             {
                 byte[] bufor = new byte[30];
                 //odczytuje zmianę dekadową równowartości waluty
-                bufor[0] = 27;
+                bufor[0] = ESC;
                 bufor[1] = 137;
                 bufor[2] = 35;
                 comm.port.DiscardInBuffer();
@@ -2978,7 +2973,7 @@ namespace TorbeRa
                         return;
                     }
 
-                    bufor[0] = 27;
+                    bufor[0] = ESC;
                     bufor[1] = 137;
                     bufor[2] = 47;
                     comm.port.DiscardInBuffer();
@@ -3047,14 +3042,12 @@ namespace TorbeRa
             lista.AddRange(pliki);//lista plików z katalogu głównego
             if (File.Exists("nagGrE.txt"))
             {
-                string[] plikiNag = File.ReadAllLines("nagGrE.txt", comm.codePage);
-                foreach (string s in plikiNag)
+                foreach (string s in File.ReadAllLines("nagGrE.txt", comm.codePage))
                     if (File.Exists(s)) lista.Add(s);
             }
             if (File.Exists("plikiGrE.txt"))
             {
-                string[] plikiGr = File.ReadAllLines("plikiGrE.txt", comm.codePage);
-                foreach (string s in plikiGr)
+                foreach (string s in File.ReadAllLines("plikiGrE.txt", comm.codePage))
                     if (File.Exists(s)) lista.Add(s);
             }
             return lista.ToArray();
