@@ -55,8 +55,7 @@ namespace TorbeRa
                     // is reported and the note is still shown.
                     try
                     {
-                        DateTime dz = new DateTime(2000 + Int32.Parse(data.Substring(0, 2)), Int32.Parse(data.Substring(2, 2)), Int32.Parse(data.Substring(4, 2)));
-                        dataPrzegladu.Value = dz;
+                        dataPrzegladu.Value = new DateTime(2000 + Int32.Parse(data.Substring(0, 2)), Int32.Parse(data.Substring(2, 2)), Int32.Parse(data.Substring(4, 2)));
                     }
                     catch (Exception) { blad("Nieprawidłowa data w kasie: " + data); }
                     tOpisPrzegladu.Text = opis;

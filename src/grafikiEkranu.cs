@@ -90,10 +90,9 @@ namespace TorbeRa
                     new System.Threading.Thread (delegate() {
                         wynik=comm.odczytPliku(nazwaPliku, ref dane, false);
                     }).Start();
-                    DialogResult result = progress.ShowDialog(this);
                     // On Abort the method returns before the save buttons are enabled, so a
                     // cancelled read never offers to save or upload a partly filled buffer.
-                    if (result == DialogResult.Abort) {
+                    if (progress.ShowDialog(this) == DialogResult.Abort) {
                         blad("Odczyt został przerwany");
                         return;
                     }
@@ -180,8 +179,7 @@ namespace TorbeRa
                     // local load, so an upload replaces or creates a file under that name.
                     wynik=comm.zapisPliku (nazwaPliku,daneBitmapy,false);
                 }).Start();
-                DialogResult result = progress.ShowDialog(this);
-                if (result == DialogResult.Abort) {
+                if (progress.ShowDialog(this) == DialogResult.Abort) {
                     blad("Zapis został przerwany");
                     return;
                 }
@@ -211,15 +209,15 @@ namespace TorbeRa
 
         private void pokazListePlikow ()
         {
-            var poa = new List <infoOpliku>();
+            var nazwyPlikow = new List <infoOpliku>();
             // On failure the old list is left in the grid, so the current selection still refers
             // to the previous listing.
-            if (!comm.infooPlikach(ref poa, false)) {
+            if (!comm.infooPlikach(ref nazwyPlikow, false)) {
                 blad ("Błąd pobierania nazw plików\n"+comm.bladPolaczenia);
                 return;
             }
             listaNazw.Rows.Clear();
-            foreach (var po in poa) listaNazw.Rows.Add (new object [] {po.nazwa});
+            foreach (var plik in nazwyPlikow) listaNazw.Rows.Add (new object [] {plik.nazwa});
             // After sorting, the first row is selected so that the delete, read and rename buttons
             // act on a defined file; an empty list leaves no current cell.
             listaNazw.Sort(listaNazw.Columns[0], ListSortDirection.Ascending);

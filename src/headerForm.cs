@@ -24,7 +24,7 @@ namespace TorbeRa
 		private Button bPObierzZGUS;
 		
 		private string naglowek = "";
-		private headerLine[] linieNaglowka = new headerLine[6];
+		private headerLine[] linieNaglowka = new headerLine[comm.iloscLiniiNaglowka];
 		public string nazwaPliku = "";
 
 		private bool edycjaNaglowka = true;
@@ -40,12 +40,12 @@ namespace TorbeRa
 			linieNaglowka[3] = headerLine4;
 			linieNaglowka[4] = headerLine5;
 			linieNaglowka[5] = headerLine6;
-			linieNaglowka[0].setText("1 linia");
-			linieNaglowka[1].setText("2 linia");
-			linieNaglowka[2].setText("3 linia");
-			linieNaglowka[3].setText("4 linia");
-			linieNaglowka[4].setText("5 linia");
-			linieNaglowka[5].setText("NIP");
+			linieNaglowka[0].setOpis("1 linia");
+			linieNaglowka[1].setOpis("2 linia");
+			linieNaglowka[2].setOpis("3 linia");
+			linieNaglowka[3].setOpis("4 linia");
+			linieNaglowka[4].setOpis("5 linia");
+			linieNaglowka[5].setOpis("NIP");
 		}
 
 		// do edycji dodatkow
@@ -54,7 +54,7 @@ namespace TorbeRa
 			edycjaNaglowka = false;
 			this.bWydruk.Visible = false;
 			this.Text = "Linie dodatkowe";
-			linieNaglowka[5].setText("6 linia");
+			linieNaglowka[5].setOpis("6 linia");
 		}
 
 		// do podgladu
@@ -80,7 +80,7 @@ namespace TorbeRa
 				return;
 			try
 			{
-				int xx = 0;
+				int licznikLinii = 0;
 				// Cleared before reading so a second load does not stack comment blocks; the six
 				// line controls are only overwritten, not cleared.
 				naglowek = "";
@@ -96,20 +96,20 @@ namespace TorbeRa
 						else if (l.StartsWith("$"))
 						{
 							string[] p = l.Substring(1).Split('\t');
-							// Lines without a number get consecutive slots; xx counts every "$"
+							// Lines without a number get consecutive slots; licznikLinii counts every "$"
 							// line, numbered or not, so it is the fallback slot.
-							int i = xx++;
+							int i = licznikLinii++;
 							// A leading number is 1-based in the file, so "$3..." lands in slot 2;
 							// a number outside 1..6 throws at the indexer below and ends the whole
 							// read.
 							try { i = int.Parse(p[0]) - 1; }
 							catch
 							{
-								// The fourth unnumbered line (xx already incremented to 4 here),
+								// The fourth unnumbered line (licznikLinii already incremented to 4 here),
 								// the last one of an older register's header file (edycjaDanych),
 								// that starts with "NIP" is moved to the last slot, which the
 								// header form reserves for the tax number.
-								if (xx == 4 && p[0].Trim().StartsWith("NIP"))
+								if (licznikLinii == 4 && p[0].Trim().StartsWith("NIP"))
 									i = 5;
 							}
 							linieNaglowka[i].setLine(p);
@@ -189,10 +189,10 @@ namespace TorbeRa
 			{
 				// Requires the form to be shown with a tetasw owner; otherwise the cast yields
 				// null and the call throws.
-				var tetasw = (this.Owner as tetasw);
-				if (!tetasw.pokazStatus(tetasw.protokol, true))
+				var oknoGlowne = (this.Owner as tetasw);
+				if (!oknoGlowne.pokazStatus(oknoGlowne.protokol, true))
 				{ blad("Błąd połączenia"); return; }
-				if (!comm.raport(3,1))
+				if (!comm.raport(comm.c_wydruk_kontrolny_naglowka, comm.c_wydruk_na_drukarke))
 					blad("Błąd wydruku:\n" + comm.bladPolaczenia);
 			}
 		}
@@ -320,7 +320,7 @@ namespace TorbeRa
 			{
 				// Blank every line first so leftover text does not remain under shorter data.
 				for (int i = 0; i < linieNaglowka.Length; i++)
-					linieNaglowka[i].setTextTekst("");
+					linieNaglowka[i].setTekst("");
 				
 				int index = 0;
 				string s = dg.nazwaPelna;
@@ -337,18 +337,16 @@ namespace TorbeRa
 					// advances.
 					if (n < 0) n = t.Length;
 					t = t.Substring(0, n);
-					linieNaglowka[index].setTextTekst(t);
+					linieNaglowka[index].setTekst(t);
 					s = s.Substring(t.Length).TrimStart();
 					index++;
 				}
 				// Name, postcode/city and street take index..index+2, at most slot 4.
-				linieNaglowka[index++].setTextTekst(s);
-				linieNaglowka[index++].setTextTekst(dg.adresKod + " " + dg.adresMiasto);
-				linieNaglowka[index++].setTextTekst(dg.adresUlica + " " + dg.adresNumer + (string.IsNullOrEmpty(dg.adresLokal) ? "" : "/" + dg.adresLokal));
-				string NIP = dg.NIP;
-				NIP = "NIP " + NIP;
+				linieNaglowka[index++].setTekst(s);
+				linieNaglowka[index++].setTekst(dg.adresKod + " " + dg.adresMiasto);
+				linieNaglowka[index++].setTekst(dg.adresUlica + " " + dg.adresNumer + (string.IsNullOrEmpty(dg.adresLokal) ? "" : "/" + dg.adresLokal));
 				// Always the last slot, regardless of how many lines the name used.
-				linieNaglowka[linieNaglowka.Length - 1].setTextTekst(NIP);
+				linieNaglowka[linieNaglowka.Length - 1].setTekst("NIP " + dg.NIP);
 			}
 			this.Activate();
 		}

@@ -203,12 +203,12 @@ namespace TorbeRa
 		}
 
 		
-		public void setText(string text)
+		public void setOpis(string text)
 		{
 			this.txt.Text = text;
 		}
 
-		public void setTextTekst(string text)
+		public void setTekst(string text)
 		{
 			this.tLinia.Text = text;
 		}

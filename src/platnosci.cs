@@ -112,8 +112,7 @@ namespace TorbeRa
                 object o = danePlatnosci[1, wiersz].Value;
                 if (o != null)
                 {
-                    string t = o.ToString();
-                    if (String.IsNullOrEmpty(t))
+                    if (String.IsNullOrEmpty(o.ToString()))
                     {
                         danePlatnosci.NotifyCurrentCellDirty(false);
                         danePlatnosci.EndEdit();

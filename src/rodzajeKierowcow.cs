@@ -19,8 +19,8 @@ namespace TorbeRa
         private DataGridViewButtonColumn Column2;
         private DataGridViewTextBoxColumn Column1;
         private DataGridView daneUprawnien;
-        private DataGridViewTextBoxColumn dataGridViewButtonColumn1;
-        private DataGridViewCheckBoxColumn dataGridViewTextBoxColumn1;
+        private DataGridViewTextBoxColumn kolumnaNazwa;
+        private DataGridViewCheckBoxColumn kolumnaAktywne;
         private Button bOdczyt;
         private Button bZapis;
         private Button bZamknij;
@@ -107,11 +107,11 @@ namespace TorbeRa
                     return;
                 // The discount string must parse as a decimal within the control's 0–99 range.
                 nMaxRabat.Value = Decimal.Parse(maxRabaty[numerRodzaju]);
-                string[] wnetrze = uprawnieniaRodzajow[numerRodzaju].Split('\x1E');
-                foreach (string juz in wnetrze)
+                string[] pozycje = uprawnieniaRodzajow[numerRodzaju].Split(comm.RS);
+                foreach (string pozycja in pozycje)
                 {
-                    bool zaznaczone = (juz[1] == '1') ? true : false;
-                    switch (juz[0])
+                    bool zaznaczone = (pozycja[1] == '1') ? true : false;
+                    switch (pozycja[0])
                     {
                         case ' ': daneUprawnien[1, 0].Value = zaznaczone; break;
                         case '!': daneUprawnien[1, 1].Value = zaznaczone; break;
@@ -160,7 +160,7 @@ namespace TorbeRa
         /// </summary>
         private string dajUprawnienia()
         {
-            string result=" " + getBoolValue(daneUprawnien[1,0].Value) + "\x1E!" + getBoolValue(daneUprawnien[1, 1].Value) + "\x1E\"" + getBoolValue(daneUprawnien[1, 2].Value) +
+            return " " + getBoolValue(daneUprawnien[1,0].Value) + "\x1E!" + getBoolValue(daneUprawnien[1, 1].Value) + "\x1E\"" + getBoolValue(daneUprawnien[1, 2].Value) +
                             "\x1E#" + getBoolValue(daneUprawnien[1, 3].Value) + "\x1E$" + getBoolValue(daneUprawnien[1, 4].Value) + "\u001E0" + getBoolValue(daneUprawnien[1, 5].Value) +
                             "\u001E1"  + getBoolValue(daneUprawnien[1, 6].Value)+ "\u001E2" + getBoolValue(daneUprawnien[1, 7].Value) + "\u001E3" + getBoolValue(daneUprawnien[1, 8].Value) + 
                             "\x1E:" + getBoolValue(daneUprawnien[1, 9].Value) + "\x1E;" + getBoolValue(daneUprawnien[1, 10].Value) + "\u001EF" + getBoolValue(daneUprawnien[1, 11].Value) +
@@ -169,7 +169,6 @@ namespace TorbeRa
                             "\x1ER" + getBoolValue(daneUprawnien[1, 18].Value) + "\x1ES" + getBoolValue(daneUprawnien[1, 19].Value) + "\x1ET" + getBoolValue(daneUprawnien[1, 20].Value) +
                             "\x1EU" + getBoolValue(daneUprawnien[1, 21].Value) + "\x1EV" + getBoolValue(daneUprawnien[1, 22].Value) + "\x1EW" + getBoolValue(daneUprawnien[1, 23].Value) +
                             "\x1EX" + getBoolValue(daneUprawnien[1, 24].Value) + "\x1EY" + getBoolValue(daneUprawnien[1, 25].Value) + "\x1EZ" + getBoolValue(daneUprawnien[1, 26].Value);
-            return result;
         }
 
         private void bZapis_Click(object sender, EventArgs e)
@@ -263,8 +262,8 @@ namespace TorbeRa
             this.Column2 = new System.Windows.Forms.DataGridViewButtonColumn();
             this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.daneUprawnien = new System.Windows.Forms.DataGridView();
-            this.dataGridViewButtonColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            this.kolumnaNazwa = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.kolumnaAktywne = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.bOdczyt = new System.Windows.Forms.Button();
             this.bZapis = new System.Windows.Forms.Button();
             this.bZamknij = new System.Windows.Forms.Button();
@@ -321,8 +320,8 @@ namespace TorbeRa
             this.daneUprawnien.AllowUserToResizeRows = false;
             this.daneUprawnien.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.daneUprawnien.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.dataGridViewButtonColumn1,
-            this.dataGridViewTextBoxColumn1});
+            this.kolumnaNazwa,
+            this.kolumnaAktywne});
             this.daneUprawnien.Location = new System.Drawing.Point(253, 0);
             this.daneUprawnien.MultiSelect = false;
             this.daneUprawnien.Name = "daneUprawnien";
@@ -332,23 +331,23 @@ namespace TorbeRa
             this.daneUprawnien.Size = new System.Drawing.Size(362, 218);
             this.daneUprawnien.TabIndex = 1;
             // 
-            // dataGridViewButtonColumn1
+            // kolumnaNazwa
             // 
-            this.dataGridViewButtonColumn1.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.dataGridViewButtonColumn1.FillWeight = 85F;
-            this.dataGridViewButtonColumn1.HeaderText = "Nazwa";
-            this.dataGridViewButtonColumn1.Name = "dataGridViewButtonColumn1";
-            this.dataGridViewButtonColumn1.ReadOnly = true;
-            this.dataGridViewButtonColumn1.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.dataGridViewButtonColumn1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.kolumnaNazwa.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.kolumnaNazwa.FillWeight = 85F;
+            this.kolumnaNazwa.HeaderText = "Nazwa";
+            this.kolumnaNazwa.Name = "kolumnaNazwa";
+            this.kolumnaNazwa.ReadOnly = true;
+            this.kolumnaNazwa.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.kolumnaNazwa.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
-            // dataGridViewTextBoxColumn1
+            // kolumnaAktywne
             // 
-            this.dataGridViewTextBoxColumn1.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-            this.dataGridViewTextBoxColumn1.FillWeight = 15F;
-            this.dataGridViewTextBoxColumn1.HeaderText = "Aktywne";
-            this.dataGridViewTextBoxColumn1.Name = "dataGridViewTextBoxColumn1";
-            this.dataGridViewTextBoxColumn1.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            this.kolumnaAktywne.AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+            this.kolumnaAktywne.FillWeight = 15F;
+            this.kolumnaAktywne.HeaderText = "Aktywne";
+            this.kolumnaAktywne.Name = "kolumnaAktywne";
+            this.kolumnaAktywne.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             // 
             // bOdczyt
             // 

@@ -39,7 +39,7 @@ namespace TorbeRa
         {
             try
             {
-                bool flaga = false;
+                bool timeoutZgloszony = false;
                 while (!koncz)
                 {
                     // If the port closes, the thread is dropped after a single error message.
@@ -134,22 +134,22 @@ namespace TorbeRa
                         if (koncz) return;
                         // The flag shows the timeout box only once per run of timeouts. It is
                         // cleared again only after a successful read.
-                        if (bylT && !flaga)
+                        if (bylT && !timeoutZgloszony)
                         {
-                            flaga = true;
+                            timeoutZgloszony = true;
                             blad("Timeout odbierania");
                             if (koncz) return;
                         }
                         if (!bylT)
-                            if (b0 != (byte)255)
-                                if (b1 != (byte)255)
-                                    if (b2 != (byte)255)
+                            if (b0 != 255)
+                                if (b1 != 255)
+                                    if (b2 != 255)
                                         if (b3 != 255)
                                             if (b4 != 255)
                                                 if (!(b0_o == b0 && b1_o == b1 && b2_o == b2 && b3_o == b3) || b4_o != b4)
                                                 {
                                                     bylT = false;
-                                                    flaga = false;
+                                                    timeoutZgloszony = false;
                                                     b0_o = b0; b1_o = b1; b2_o = b2; b3_o = b3; b4_o = b4;
                                                     // The upper nibble of the first status byte decides
                                                     // below which free-memory report to show. Values
@@ -175,20 +175,20 @@ namespace TorbeRa
                                                     if (Utils.isSet(b2, 4)) s += "Nastąpiło unieważnienie paragonu\r\n";
                                                     if (Utils.isSet(b2, 5)) s += "W pamięci paragonu mniej niż 1kB wolnego miejsca\r\n";
                                                     if (Utils.isSet(b2, 6)) s += "Wydruk dokumentu wstrzymany z powodu braku papieru\r\n";
-                                                    byte[] B4 = new byte[5];
-                                                    B4[0] = 0;
+                                                    byte[] odpowiedzS2 = new byte[5];
+                                                    odpowiedzS2[0] = 0;
                                                     // On a timeout, the rest of this pass is skipped and
                                                     // the screen is not refreshed. The loop then queries
                                                     // again immediately, without the one-second pause.
-                                                    if (getByteS2(B4) == 0xFF) { bylT = true; continue; }
+                                                    if (getByteS2(odpowiedzS2) == 0xFF) { bylT = true; continue; }
                                                     // Keeps the third byte of the first reply, because
-                                                    // B4 is overwritten by the second query below. This
+                                                    // odpowiedzS2 is overwritten by the second query below. This
                                                     // byte is needed later for the supply voltage.
-                                                    byte b2_4 = B4[2];
+                                                    byte bajtZasilania = odpowiedzS2[2];
                                                     if (Utils.isSet(b3, 6)) s += "Zwora serwisowa w pozycji serwisowej\r\n";
                                                     else
                                                     {
-                                                        double d = B4[0];
+                                                        double d = odpowiedzS2[0];
                                                         // Treats the raw byte as a divider reading on a
                                                         // 0..255 scale, so d = 127.5 gives R = 10. At d = 0
                                                         // the logarithm below is undefined, and at d = 255
@@ -204,20 +204,20 @@ namespace TorbeRa
                                                     // Scales the raw byte linearly onto 0..10.2 V. For
                                                     // example, 255 gives 10.2 V and 128 gives about 5.12
                                                     // V.
-                                                    s += "Napięcie akumulatora " + ((10.2 * (double)B4[1]) / 255.0).ToString() + " V\r\n";
+                                                    s += "Napięcie akumulatora " + ((10.2 * odpowiedzS2[1]) / 255.0).ToString() + " V\r\n";
                                                     // Selects the second query variant for getByteS2,
-                                                    // which reuses B4 as both the request selector and
+                                                    // which reuses odpowiedzS2 as both the request selector and
                                                     // the reply buffer.
-                                                    B4[0] = 1;
-                                                    if (getByteS2(B4) == 0xFF) { bylT = true; continue; }
-                                                    if (Utils.isSet(B4[0], 0)) s += "Kasa pracuje wyłącznie na zasilaniu akumulatorowym\r\n";
+                                                    odpowiedzS2[0] = 1;
+                                                    if (getByteS2(odpowiedzS2) == 0xFF) { bylT = true; continue; }
+                                                    if (Utils.isSet(odpowiedzS2[0], 0)) s += "Kasa pracuje wyłącznie na zasilaniu akumulatorowym\r\n";
                                                     else
                                                     {
                                                         // The raw byte saturates at 0xFF, so a full reading
                                                         // is shown as a lower bound (">= 15.3 V") rather
                                                         // than an exact value.
-                                                        if (b2_4 == 0xFF) s += "Napięcie zasilania >=" + ((15.3 * b2_4) / 255.0).ToString() + " V\r\n";
-                                                        else s += "Napięcie zasilania " + ((15.3 * b2_4) / 255.0).ToString() + " V\r\n";
+                                                        if (bajtZasilania == 0xFF) s += "Napięcie zasilania >=" + ((15.3 * bajtZasilania) / 255.0).ToString() + " V\r\n";
+                                                        else s += "Napięcie zasilania " + ((15.3 * bajtZasilania) / 255.0).ToString() + " V\r\n";
                                                     }
                                                     if (b0_4 < 4)
                                                     {
@@ -255,7 +255,6 @@ namespace TorbeRa
         }
         private decimal ostatniRaport()
         {
-            decimal ret = 1;
             try
             {
                 // Only the first two bytes are sent. The array is three bytes long so that the
@@ -272,8 +271,7 @@ namespace TorbeRa
                 int ilosc = comm.port.Read(w, 0, 3);
                 if (w[0] == ACK)
                 {
-                    ret = w[1] + 256 * w[2];
-                    return ret;
+                    return w[1] + 256 * w[2];
                 }
                 return -1;
             }
@@ -288,8 +286,8 @@ namespace TorbeRa
         {
             if (daneOKasie.InvokeRequired)
             {
-                stanKasy.ustawDaneDelegate sbBEL = ustawDane;
-                daneOKasie.Invoke(sbBEL, new object[] { s });
+                stanKasy.ustawDaneDelegate d = ustawDane;
+                daneOKasie.Invoke(d, new object[] { s });
             }
             else
             {

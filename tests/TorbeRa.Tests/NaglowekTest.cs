@@ -93,17 +93,17 @@ namespace TorbeRa.Tests
             using (Kasa k = new Kasa("melviria"))
                 zMenu(k, menu, f =>
                 {
-                    linia(f, 1).setTextTekst("Zakład Taksówek Łódź");
-                    linia(f, 2).setTextTekst("ul. Źródłowa 7");
+                    linia(f, 1).setTekst("Zakład Taksówek Łódź");
+                    linia(f, 2).setTekst("ul. Źródłowa 7");
                     c<CheckBox>(linia(f, 2), "cCentruj").Checked = true;
-                    linia(f, 6).setTextTekst("NIP 526-000-12-46");
+                    linia(f, 6).setTekst("NIP 526-000-12-46");
                     klik(f, "bZapiszDoKasy");
                     Assert.Equal("Zakład Taksówek Łódź", k[klucz + ".1"]);
                     Assert.Equal("ul. Źródłowa 7", k[klucz + ".2"]);
                     Assert.Equal("1", k[klucz + ".2.srodek"]);
                     Assert.Equal("NIP 526-000-12-46", k[klucz + ".6"]);
 
-                    for (int i = 1; i <= 6; i++) linia(f, i).setTextTekst("");
+                    for (int i = 1; i <= 6; i++) linia(f, i).setTekst("");
                     c<CheckBox>(linia(f, 2), "cCentruj").Checked = false;
                     klik(f, "bOdczyt");
                     Assert.Equal("Zakład Taksówek Łódź", linia(f, 1).tLinia.Text);
@@ -136,7 +136,7 @@ namespace TorbeRa.Tests
                     Okna.odpowiedz = odpowiedz;
                     zMenu(k, "mNaglowek_Click", f =>
                     {
-                        linia(f, 6).setTextTekst("nip 526-000-12-47");
+                        linia(f, 6).setTekst("nip 526-000-12-47");
                         klik(f, "bZapiszDoKasy");
                     });
                     Assert.Contains("Błąd w numerze NIP.\nNa pewno zapisać?", Okna.komunikaty);
@@ -179,10 +179,10 @@ namespace TorbeRa.Tests
                 using (Kasa k = new Kasa("melviria"))
                     zMenu(k, menu, f =>
                     {
-                        linia(f, 1).setTextTekst("Zakład Taksówek Łódź");
+                        linia(f, 1).setTekst("Zakład Taksówek Łódź");
                         c<CheckBox>(linia(f, 1), "cSzerokiGenerator").Checked = true;
                         c<CheckBox>(linia(f, 1), "cCentruj").Checked = true;
-                        linia(f, 6).setTextTekst("NIP 526-000-12-46");
+                        linia(f, 6).setTekst("NIP 526-000-12-46");
                         klik(f, "bZapisz");
                         string[] l = File.ReadAllLines(p, cp852);
                         Assert.Equal("$1\tZakład Taksówek Łódź\t1\t0\t1", l[0]);
@@ -288,7 +288,7 @@ namespace TorbeRa.Tests
             using (Kasa k = new Kasa("melviria"))
                 zGus(() => zMenu(k, "mNaglowek_Click", f =>
                 {
-                    linia(f, 1).setTextTekst("bez zmian");
+                    linia(f, 1).setTekst("bez zmian");
                     klik(f, "bPObierzZGUS");
                     Assert.Equal("bez zmian", linia(f, 1).tLinia.Text);
                 }, g =>
