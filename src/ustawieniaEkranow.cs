@@ -37,7 +37,7 @@ namespace TorbeRa
         /// <summary>
         /// Id of the image entry in polaEkranu.
         /// </summary>
-        private const int numerGrafiki = 16;
+        private const int idPolaGrafiki = 16;
         private Dictionary<int, string> polaEkranu = new Dictionary<int, string>
         {
             {1, "Pole puste"},
@@ -109,7 +109,7 @@ namespace TorbeRa
                     // controls in the panel breaks this mapping.
                     ComboBox combo = (ComboBox)aktywnyEkran.Controls[i-1];
 
-                    if (idPola == 16)
+                    if (idPola == idPolaGrafiki)
                     {
                         try
                         {
@@ -182,7 +182,7 @@ namespace TorbeRa
                 }
 
 
-                if (idPola == 16) // grafika
+                if (idPola == idPolaGrafiki) // grafika
                 {
                     // Takes the text between the first '(' and the first ')', e.g. "Grafika
                     // (logo)" gives "logo", then ".bmp" is re-appended to get the device file
@@ -278,11 +278,11 @@ namespace TorbeRa
             {
                 polaEkranuBrakKursu = new ComboBox();
 
-                foreach (int polozenie in dozwolonePolaBrakKursu)
-                    polaEkranuBrakKursu.Items.Add(polaEkranu[polozenie]);
+                foreach (int idPola in dozwolonePolaBrakKursu)
+                    polaEkranuBrakKursu.Items.Add(polaEkranu[idPola]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranuBrakKursu.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
+                    polaEkranuBrakKursu.Items.Add(polaEkranu[idPolaGrafiki] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
                 
                 polaEkranuBrakKursu.Dock = DockStyle.Fill;
                 polaEkranuBrakKursu.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -293,11 +293,11 @@ namespace TorbeRa
 
                 polaEkranPoczatekKursu = new ComboBox();
 
-                foreach (int polozenie in dozwolonePolaPoczatekKursu)
-                    polaEkranPoczatekKursu.Items.Add(polaEkranu[polozenie]);
+                foreach (int idPola in dozwolonePolaPoczatekKursu)
+                    polaEkranPoczatekKursu.Items.Add(polaEkranu[idPola]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranPoczatekKursu.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
+                    polaEkranPoczatekKursu.Items.Add(polaEkranu[idPolaGrafiki] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
 
                 polaEkranPoczatekKursu.Dock = DockStyle.Fill;
                 polaEkranPoczatekKursu.DropDownStyle = ComboBoxStyle.DropDownList;
@@ -305,11 +305,11 @@ namespace TorbeRa
                 
 
                 polaEkranKurs = new ComboBox();
-                foreach (int polozenie in dozwolonePolaKurs)
-                    polaEkranKurs.Items.Add(polaEkranu[polozenie]);
+                foreach (int idPola in dozwolonePolaKurs)
+                    polaEkranKurs.Items.Add(polaEkranu[idPola]);
 
                 foreach (infoOpliku plik in listaGrafik)
-                    polaEkranKurs.Items.Add(polaEkranu[16] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
+                    polaEkranKurs.Items.Add(polaEkranu[idPolaGrafiki] + " (" + System.IO.Path.GetFileNameWithoutExtension(plik.nazwa) + ")");
 
                 polaEkranKurs.Dock = DockStyle.Fill;
                 polaEkranKurs.DropDownStyle = ComboBoxStyle.DropDownList;

@@ -62,7 +62,7 @@ namespace TorbeRa
         private NumericUpDown nJasnoscPodswZewnAutomNoc;
         private Label label22;
         private Label label18;
-        private NumericUpDown nIntensywnoscPoswAutomDzien;
+        private NumericUpDown nIntensywnoscPodswAutomDzien;
         private Label label19;
         private NumericUpDown nJasnoscPodswAutomDzien;
         private Label label17;
@@ -119,7 +119,7 @@ namespace TorbeRa
                     char subfunction = outputLine[2];
                     // Unknown groups, subgroups and keys fall through the switches untouched, so
                     // controls they would have set keep their previous value.
-                    string[] parameters = outputLine.Substring(3).Split('\x1E');
+                    string[] parameters = outputLine.Substring(3).Split(comm.RS);
                     switch (function)
                     {
                         case "xh": // Wyświetlacz
@@ -142,16 +142,16 @@ namespace TorbeRa
                                     {
                                         // The key is the first character and the value the rest,
                                         // e.g. "A30" gives key A and value "30".
-                                        string LL = ss.Substring(1);
+                                        string wartosc = ss.Substring(1);
                                         switch (ss[0])
                                         {
                                             case 'A':   // Maksymalny czas podświetlenia [s]
-                                                czasWyswietlacza.setValue(LL);
+                                                czasWyswietlacza.setValue(wartosc);
                                                 break;
                                             case 'C':   // Poziom podświetlenia
                                                 // The value is assigned as text; the control
                                                 // enforces its own range from the designer settings.
-                                                nPoziomPodswietlenia.Text = LL;
+                                                nPoziomPodswietlenia.Text = wartosc;
                                                 break;
                                             case 'E':   // kolorystyka
                                                 // Any value other than 2 to 5 selects colour 1, the
@@ -178,16 +178,16 @@ namespace TorbeRa
                                                 }
                                                 break;
                                             case 'G':   // JP
-                                                nJasnoscPodswAutomDzien.Text = LL;
+                                                nJasnoscPodswAutomDzien.Text = wartosc;
                                                 break;
                                             case 'H':   // IP
-                                                nIntensywnoscPoswAutomDzien.Text = LL;
+                                                nIntensywnoscPodswAutomDzien.Text = wartosc;
                                                 break;
                                             case 'I':   // JPN
-                                                nJasnoscPodswZewnAutomNoc.Text = LL;
+                                                nJasnoscPodswZewnAutomNoc.Text = wartosc;
                                                 break;
                                             case 'J':   // IPN
-                                                nIntensywnoscPodswAutomNoc.Text = LL;
+                                                nIntensywnoscPodswAutomNoc.Text = wartosc;
                                                 break;
                                         }
                                     }
@@ -324,14 +324,14 @@ namespace TorbeRa
                                     foreach (string ss in parameters)
                                     {
                                         // nDomyslnaPlatnosc accepts only 1 to 7.
-                                        string LL = ss.Substring(1);
+                                        string wartosc = ss.Substring(1);
                                         switch (ss[0])
                                         {
                                             case 'A':   // Maksymalny rabat dozwolony przez kierowcę
-                                                nMaksymalnyRabat.Text = LL;
+                                                nMaksymalnyRabat.Text = wartosc;
                                                 break;
                                             case 'H':   // Domyślna płatność
-                                                nDomyslnaPlatnosc.Text = LL;
+                                                nDomyslnaPlatnosc.Text = wartosc;
                                                 break;
                                         }
                                     }
@@ -356,23 +356,23 @@ namespace TorbeRa
                                     foreach (string ss in parameters)
                                     {
                                         // The name box limits what is typed to 40 characters.
-                                        string LL = ss.Substring(1);
+                                        string wartosc = ss.Substring(1);
                                         switch (ss[0])
                                         {
                                             case 'A':   // Maksymalna cena umowna dozwolona przez kierowcę
-                                                nMaksymalnaCenaUmowna.Text = LL;
+                                                nMaksymalnaCenaUmowna.Text = wartosc;
                                                 break;
                                             case 'B':   // Domyślna cena umowna
-                                                nDomyslnaCenaUmowna.Text = LL;
+                                                nDomyslnaCenaUmowna.Text = wartosc;
                                                 break;
                                             case 'C':   // Domyślny rabat
-                                                nDomyslnyRabat.Text = LL;
+                                                nDomyslnyRabat.Text = wartosc;
                                                 break;
                                             case 'G':   // Nazwa korporacji
-                                                tNazwaKorporacji.Text = LL;
+                                                tNazwaKorporacji.Text = wartosc;
                                                 break;
                                             case 'H':   // Automatyczny rabat
-                                                nAutomatycznyRabat.Value = decimal.Parse(LL);
+                                                nAutomatycznyRabat.Value = decimal.Parse(wartosc);
                                                 break;
                                         }
                                     }
@@ -400,46 +400,46 @@ namespace TorbeRa
             // when read back.
             lista.Add("xha" + Utils.getBoolSettingValue(34, cPodswietlenieAutomatyczne.Checked));
             // Colour 1 is the fallback, so rKolor1 needs no test of its own.
-            int e1 = 1;
-            if (rKolor2.Checked) e1 = 2;
-            else if (rKolor3.Checked) e1 = 3;
-            else if (rKolor4.Checked) e1 = 4;
-            else if (rKolor5.Checked) e1 = 5;
+            int numerKoloru = 1;
+            if (rKolor2.Checked) numerKoloru = 2;
+            else if (rKolor3.Checked) numerKoloru = 3;
+            else if (rKolor4.Checked) numerKoloru = 4;
+            else if (rKolor5.Checked) numerKoloru = 5;
             // Each settings line is the two-letter group, the one-letter subgroup, then fields
             // joined by '\x1E', each field being a one-character key followed by its value. The
             // read side splits on the same layout, so a key letter changed here must change in
             // bOdczyt_Click too. Example: "xhbA30" + '\x1E' + "C50" + ... sets key A to 30 and key
             // C to 50.
             lista.Add("xhbA" + czasWyswietlacza.getValue().ToString()
-                + '\x1E' + 'C' + nPoziomPodswietlenia.Value.ToString()
-                + '\x1E' + 'E' + e1.ToString()
-                + '\x1E' + 'G' + nJasnoscPodswAutomDzien.Value.ToString()
-                + '\x1E' + 'H' + nIntensywnoscPoswAutomDzien.Value.ToString()
-                + '\x1E' + 'I' + nJasnoscPodswZewnAutomNoc.Value.ToString()
-                + '\x1E' + 'J' + nIntensywnoscPodswAutomNoc.Value.ToString());
+                + comm.RS + 'C' + nPoziomPodswietlenia.Value.ToString()
+                + comm.RS + 'E' + numerKoloru.ToString()
+                + comm.RS + 'G' + nJasnoscPodswAutomDzien.Value.ToString()
+                + comm.RS + 'H' + nIntensywnoscPodswAutomDzien.Value.ToString()
+                + comm.RS + 'I' + nJasnoscPodswZewnAutomNoc.Value.ToString()
+                + comm.RS + 'J' + nIntensywnoscPodswAutomNoc.Value.ToString());
             // Both times are sent in seconds, the same unit the read side passes to setValue.
-            lista.Add("xhfE" + tOszczedzanieEnergii.getValue().ToString() + '\x1E' + 'F' + tWylaczanieKasy.getValue().ToString());
+            lista.Add("xhfE" + tOszczedzanieEnergii.getValue().ToString() + comm.RS + 'F' + tWylaczanieKasy.getValue().ToString());
             lista.Add("xhg"
                 + Utils.getBoolSettingValue(32, cDzwiekKlawiszy.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(33, cDzwiekBledow.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(34, cDzwiekPotwierdzenia.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(35, cDzwiekSlabejBaterii.Checked));
+                + comm.RS + Utils.getBoolSettingValue(33, cDzwiekBledow.Checked)
+                + comm.RS + Utils.getBoolSettingValue(34, cDzwiekPotwierdzenia.Checked)
+                + comm.RS + Utils.getBoolSettingValue(35, cDzwiekSlabejBaterii.Checked));
             // The automatic card copy flag goes out under key ' ', the one key the read side
             // checks in "xhk".
             lista.Add("xhk" + Utils.getBoolSettingValue(32, cAutomatycznaKopiaKarty.Checked));
 
             // Port mode 1 is the fallback, so rPortStaly needs no test of its own.
-            int e2 = 1;
-            if (rPortStalyDlaModelu.Checked) e2 = 3;
-            else if (rPortZmienny.Checked) e2 = 2;
-            lista.Add("xhDA" + e2.ToString());
+            int trybPortu = 1;
+            if (rPortStalyDlaModelu.Checked) trybPortu = 3;
+            else if (rPortZmienny.Checked) trybPortu = 2;
+            lista.Add("xhDA" + trybPortu.ToString());
 
             lista.Add("yya" + Utils.getBoolSettingValue(32, cUzycieKierowcow.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(33, cZmianyTylkoNaKopii.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(43, cKierowcySumacyjni.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(46, cKontrolaRaportuDobowego.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(47, cKontrolaRaportuMiesiecznego.Checked)
-                + '\x1E' + Utils.getBoolSettingValue(49, cWydrukPotwierdzeniaZapisu.Checked));
+                + comm.RS + Utils.getBoolSettingValue(33, cZmianyTylkoNaKopii.Checked)
+                + comm.RS + Utils.getBoolSettingValue(43, cKierowcySumacyjni.Checked)
+                + comm.RS + Utils.getBoolSettingValue(46, cKontrolaRaportuDobowego.Checked)
+                + comm.RS + Utils.getBoolSettingValue(47, cKontrolaRaportuMiesiecznego.Checked)
+                + comm.RS + Utils.getBoolSettingValue(49, cWydrukPotwierdzeniaZapisu.Checked));
             // Sends the list index, so "Brak" goes out as 0 and items "1" to "4" as their own
             // numbers.
             lista.Add("yycD" + cNumerGrafiki.SelectedIndex.ToString());
@@ -448,7 +448,7 @@ namespace TorbeRa
 
             // The default payment method is limited to 1 to 7 by its control.
             lista.Add("yabA" + nMaksymalnyRabat.Value.ToString()
-                + '\x1E' + 'H' + nDomyslnaPlatnosc.Value.ToString());
+                + comm.RS + 'H' + nDomyslnaPlatnosc.Value.ToString());
             // Sent as typed; the text box limits it to 20 characters.
             lista.Add("id"+tIdentyfikator.Text);
 
@@ -458,10 +458,10 @@ namespace TorbeRa
             // two decimal places set on the controls, unlike the other numbers, which go through
             // Value. Their maximum of 9999999 at scale 2 is 99999.99.
             lista.Add("bsbA" + nMaksymalnaCenaUmowna.Text
-                + '\x1E' + 'B' + nDomyslnaCenaUmowna.Text
-                + '\x1E' + 'C' + nDomyslnyRabat.Value.ToString()
-                + '\x1E' + 'G' + tNazwaKorporacji.Text
-                + '\x1E' + 'H' + nAutomatycznyRabat.Value.ToString());
+                + comm.RS + 'B' + nDomyslnaCenaUmowna.Text
+                + comm.RS + 'C' + nDomyslnyRabat.Value.ToString()
+                + comm.RS + 'G' + tNazwaKorporacji.Text
+                + comm.RS + 'H' + nAutomatycznyRabat.Value.ToString());
 
             // comm.bladPolaczenia is shown only on failure, to add the reason to the message.
             if (comm.zapisUstawien(lista))
@@ -548,7 +548,7 @@ namespace TorbeRa
             this.nJasnoscPodswZewnAutomNoc = new NumericUpDown();
             this.label22 = new Label();
             this.label18 = new Label();
-            this.nIntensywnoscPoswAutomDzien = new NumericUpDown();
+            this.nIntensywnoscPodswAutomDzien = new NumericUpDown();
             this.label19 = new Label();
             this.nJasnoscPodswAutomDzien = new NumericUpDown();
             this.label17 = new Label();
@@ -595,7 +595,7 @@ namespace TorbeRa
             this.groupBox1.SuspendLayout();
             ((ISupportInitialize)(this.nIntensywnoscPodswAutomNoc)).BeginInit();
             ((ISupportInitialize)(this.nJasnoscPodswZewnAutomNoc)).BeginInit();
-            ((ISupportInitialize)(this.nIntensywnoscPoswAutomDzien)).BeginInit();
+            ((ISupportInitialize)(this.nIntensywnoscPodswAutomDzien)).BeginInit();
             ((ISupportInitialize)(this.nJasnoscPodswAutomDzien)).BeginInit();
             this.groupBox2.SuspendLayout();
             ((ISupportInitialize)(this.nPoziomPodswietlenia)).BeginInit();
@@ -832,7 +832,7 @@ namespace TorbeRa
             this.groupBox1.Controls.Add(this.nJasnoscPodswZewnAutomNoc);
             this.groupBox1.Controls.Add(this.label22);
             this.groupBox1.Controls.Add(this.label18);
-            this.groupBox1.Controls.Add(this.nIntensywnoscPoswAutomDzien);
+            this.groupBox1.Controls.Add(this.nIntensywnoscPodswAutomDzien);
             this.groupBox1.Controls.Add(this.label19);
             this.groupBox1.Controls.Add(this.nJasnoscPodswAutomDzien);
             this.groupBox1.Controls.Add(this.label17);
@@ -903,13 +903,13 @@ namespace TorbeRa
             this.label18.TabIndex = 11;
             this.label18.Text = "%";
             // 
-            // nIntensywnoscPoswAutomDzien
+            // nIntensywnoscPodswAutomDzien
             // 
-            this.nIntensywnoscPoswAutomDzien.Location = new Point(152, 173);
-            this.nIntensywnoscPoswAutomDzien.Name = "nIntensywnoscPoswAutomDzien";
-            this.nIntensywnoscPoswAutomDzien.Size = new Size(48, 20);
-            this.nIntensywnoscPoswAutomDzien.TabIndex = 5;
-            this.nIntensywnoscPoswAutomDzien.Value = new decimal(new int[] { 50, 0, 0, 0 });
+            this.nIntensywnoscPodswAutomDzien.Location = new Point(152, 173);
+            this.nIntensywnoscPodswAutomDzien.Name = "nIntensywnoscPodswAutomDzien";
+            this.nIntensywnoscPodswAutomDzien.Size = new Size(48, 20);
+            this.nIntensywnoscPodswAutomDzien.TabIndex = 5;
+            this.nIntensywnoscPodswAutomDzien.Value = new decimal(new int[] { 50, 0, 0, 0 });
             // 
             // label19
             // 
@@ -1388,7 +1388,7 @@ namespace TorbeRa
             this.groupBox1.PerformLayout();
             ((ISupportInitialize)(this.nIntensywnoscPodswAutomNoc)).EndInit();
             ((ISupportInitialize)(this.nJasnoscPodswZewnAutomNoc)).EndInit();
-            ((ISupportInitialize)(this.nIntensywnoscPoswAutomDzien)).EndInit();
+            ((ISupportInitialize)(this.nIntensywnoscPodswAutomDzien)).EndInit();
             ((ISupportInitialize)(this.nJasnoscPodswAutomDzien)).EndInit();
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
