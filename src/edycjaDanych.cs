@@ -480,9 +480,9 @@ namespace TorbeRa
 			// fiskalna returns 0 on a read error, 1 for fiscal and 2 for non-fiscal. The test
 			// printout is allowed only for 2.
 			int fisk = fiskalna(true);
-			if(fisk == 0)
+			if(fisk == bladOdczytu)
 				return false;
-			else if(fisk == 1)
+			else if(fisk == kasaFiskalna)
 			{
 				blad("Kontrolny wydruk nagłówka jest możliwy tylko w trybie niefiskalnym");
 				return false;
@@ -630,7 +630,7 @@ namespace TorbeRa
 			string[] wiersz	= new string[5];
 			char[] ch		= new char[50];
 			int fisk = fiskalna(true);
-			if(fisk == 0)
+			if(fisk == bladOdczytu)
 				return;
 			// The padded or centred text is also put back into the text boxes, so the user sees
 			// exactly what was sent.
@@ -646,7 +646,7 @@ namespace TorbeRa
 			{
 				// In fiscal mode only lines 1 to 3 are sent, so the tax-ID line is never written
 				// to a fiscal device.
-				if(nrWiersza == 4 && fisk == 1)
+				if(nrWiersza == 4 && fisk == kasaFiskalna)
 				{
 					break;
 				}
@@ -681,7 +681,7 @@ namespace TorbeRa
 					else
 					{
 						blad("Nie można zapisać nagłówka");
-						if(fisk == 1)
+						if(fisk == kasaFiskalna)
 							info("Moduł jest w trybie fiskalnym\n\rNagłówek można wpisać tylko z klawiatury");
 						return;
 					}
@@ -696,24 +696,22 @@ namespace TorbeRa
 			DialogResult = DialogResult.OK;	// zamyka; przy fiskalizacji idzie ona dalej
 		}
 
-		private string centruj(string s1)
+		private string centruj(string tekst)
 		{
 			string s = "                              " + "                        ";
-			string s2 = s1.Trim();
-			int i = (40-s2.Length)/2;
+			string przyciety = tekst.Trim();
 			// Centres by inserting the trimmed text at (40 - length) / 2 into 54 spaces and
 			// cutting to 40. Example: "ABC" gives 18 spaces, the text, then 19 spaces. Text longer
 			// than 40 makes the offset negative, and Insert then throws.
-			return s.Insert(i, s2).Substring(0,40);
+			return s.Insert((40-przyciety.Length)/2, przyciety).Substring(0,40);
 		}
 
-		private string uzupelnij(string s1)
+		private string uzupelnij(string tekst)
 		{
 			// Pads with 54 spaces and keeps the first 40 characters, so longer input is cut to 40
 			// and shorter input is right-padded to exactly 40.
 			string s = "                              " + "                        ";
-			string s2 = s1 + s;
-			return s2.Substring(0,40);
+			return (tekst + s).Substring(0,40);
 		}
 
 		private void cL1_CheckedChanged(object sender, System.EventArgs e)
@@ -809,7 +807,7 @@ namespace TorbeRa
 				switch (command[0])
 				{
 					case ACK:
-						return (byte)(command[1]);
+						return command[1];
 					case NAK:
 						return 0;
 					default:

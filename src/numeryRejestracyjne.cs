@@ -63,9 +63,9 @@ namespace TorbeRa {
 				return;
 			for(int i=0; i<8; i++) {
 				nazwy[i].Text=ot.nazwyTaksometrow[i].Text;
-				// Rows up to and including index iloscWpisow are filled; rows above it are
-				// disabled. With iloscWpisow = 2, rows 0, 1 and 2 are editable.
-				if(i>ot.iloscWpisow) {
+				// Rows up to and including index indeksOstatniegoWpisu are filled; rows above it are
+				// disabled. With indeksOstatniegoWpisu = 2, rows 0, 1 and 2 are editable.
+				if(i>ot.indeksOstatniegoWpisu) {
 					numeryR[i].Enabled=false;
 					numeryB[i].Enabled=false;
 				}
@@ -142,8 +142,7 @@ namespace TorbeRa {
 		/// </summary>
 		private string uzupelnij(string s1, byte ilosc) {
 			string spacja="          ";
-			string s=s1+spacja;
-			return s.Substring(0,ilosc);
+			return (s1+spacja).Substring(0,ilosc);
 		}
 
 		protected override void Dispose( bool disposing ) {

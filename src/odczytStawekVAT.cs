@@ -50,7 +50,7 @@ namespace TorbeRa
         {
             int[] st = new int[15];
             for (int k = 0; k < st.Length; k++) st[k] = stawkiPodatku.stawkaNiezdefiniowna;
-            foreach (string p in s.Split((char)0x1E))
+            foreach (string p in s.Split(comm.RS))
             {
                 if (p.Length < 2 || p[0] < 'A' || p[0] > 'O') continue;
                 st[p[0] - 'A'] = wartosc(p.Substring(1));

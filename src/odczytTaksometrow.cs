@@ -13,8 +13,8 @@ namespace TorbeRa
     {
         /// <summary>0 - odczyt nieudany</summary>
         public int status = 0;
-        /// <summary>Indeks ostatniego używanego wiersza (wiersze 0..iloscWpisow).</summary>
-        public int iloscWpisow = 0;
+        /// <summary>Indeks ostatniego używanego wiersza (wiersze 0..indeksOstatniegoWpisu).</summary>
+        public int indeksOstatniegoWpisu = 0;
 
         public Label[] nazwyTaksometrow = new Label[8];
         public Label[] numeryRejestracyjne = new Label[8];
@@ -35,7 +35,7 @@ namespace TorbeRa
         {
             byte[] b = tetasw.rozkazStarszej(0x1A, 209);
             if (b == null) return;
-            iloscWpisow = b[1] - 1;
+            indeksOstatniegoWpisu = b[1] - 1;
             // Rekord taksometru: 10 znaków numeru rejestracyjnego, 6 bocznego, 10 nazwy.
             for (int i = 0; i < 8; i++)
             {

@@ -472,8 +472,7 @@ namespace TorbeRa
 				// double.Parse follows the current culture, so the comma in "23,00" is read as the
 				// decimal separator only under a culture that uses it; text that does not parse
 				// is stopped by pZapisz_Click. Rounded, since 100.0 * 8.2 is just below 820.
-				double a=100.0 * double.Parse(s);
-				return (int) Math.Round(a);
+				return (int) Math.Round(100.0 * double.Parse(s));
 			}
 		}
 		
