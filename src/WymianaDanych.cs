@@ -382,7 +382,7 @@ namespace TorbeRa
                                 wpisz(t, "Odczyt...");
                                 Update();
                                 Thread.Sleep(100);
-                                rabaiICenaOdczyt opcjeKonf = new rabaiICenaOdczyt();
+                                rabatICenaOdczyt opcjeKonf = new rabatICenaOdczyt();
                                 if (opcjeKonf.opcjaCena == 255)
                                 {
                                     wpisz(t, "Błąd");

@@ -308,7 +308,7 @@ namespace TorbeRa.Tests
                 {
                     tetasw o = polacz(k);
                     odczytRabatow r = new odczytRabatow();
-                    rabaiICenaOdczyt c = new rabaiICenaOdczyt();
+                    rabatICenaOdczyt c = new rabatICenaOdczyt();
                     o.Close();
                     Assert.Equal(rabaty, string.Join("\t", r.rabaty));
                     Assert.Equal(opcje, c.opcjaRabat + "\t" + c.opcjaCena + "\t" + c.bajt2 + "\t" + c.bajt3);

@@ -7,10 +7,10 @@ using Xunit;
 namespace TorbeRa.Tests
 {
     /// <summary>
-    /// Reguły, na których stoją zadania: cyfra kontrolna NIP w linii nagłówka, bity statusu,
+    /// Reguły wspólne dla ekranów programu: cyfra kontrolna NIP w linii nagłówka, bity statusu,
     /// format wartości ustawień.
     /// </summary>
-    public class ReguluTest
+    public class RegulyTest
     {
         [Theory]
         [InlineData("NIP 526-000-12-46", true)]

@@ -7,14 +7,14 @@ namespace TorbeRa
     /// opcjaCena == 255 - błąd odczytu.
     /// </summary>
     // Starsza kasa: rozkaz ESC B4 z tabeli poleceń odczytu w stubs/kasa.py (ACK, flagi, bajt 2, bajt 3).
-    public class rabaiICenaOdczyt
+    public class rabatICenaOdczyt
     {
         public int opcjaRabat = 0;
         public int opcjaCena = 255;
         public byte bajt2 = 0;
         public byte bajt3 = 0;
 
-        public rabaiICenaOdczyt()
+        public rabatICenaOdczyt()
         {
             if (comm.kasaMelviriaE)
             {
