@@ -82,6 +82,7 @@ namespace TorbeRa
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Stan kasy";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.stanKasy_FormClosing);
             this.Shown += new System.EventHandler(this.stanKasy_Shown);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();

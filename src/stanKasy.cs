@@ -308,6 +308,11 @@ namespace TorbeRa
             if (wTescie) return;
             this.Close();
         }
+        private void stanKasy_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closed by any route, the polling ends as after the OK button.
+            koncz = true;
+        }
 
         /// <summary>
         /// Sends a two-byte escape query and returns the data byte that follows ACK. Any other

@@ -250,6 +250,9 @@ namespace TorbeRa.Tests
                 {
                     tetasw o = polacz(k);
                     string stan = null, zegar = null;
+                    Thread odpytywanie = null;
+                    int otwarcia = 0;
+                    bool koncz = false;
                     Okna.dialog = wPetli(f =>
                     {
                         if (f is stanKasy)
@@ -257,7 +260,12 @@ namespace TorbeRa.Tests
                             RichTextBox t = pole<RichTextBox>(f, "daneOKasie");
                             czekaj(() => t.Text != "");
                             stan = t.Text;
-                            while (f.Visible) { klik(f, "button1"); czekaj(() => !f.Visible); }
+                            // Za drugim razem okno zamknięte inaczej niż przyciskiem OK (jak Alt+F4).
+                            // Wyjątku wątku odpytywania, który kończy program, host testów nie
+                            // zgłasza (legacyUnhandledExceptionPolicy), więc sprawdzana jest jego
+                            // przyczyna: odpytywanie ma się skończyć jak po OK.
+                            if (++otwarcia == 2) { odpytywanie = pole<Thread>(f, "test"); f.Close(); koncz = pole<bool>(f, "koncz"); }
+                            else while (f.Visible) { klik(f, "button1"); czekaj(() => !f.Visible); }
                         }
                         else
                         {
@@ -267,8 +275,18 @@ namespace TorbeRa.Tests
                             klik(f, "pOK");
                         }
                     });
-                    try { menu(o, "mStanKasy"); menu(o, "mOdczytZegara"); }
+                    Okna.komunikaty.Clear();
+                    try
+                    {
+                        menu(o, "mStanKasy"); menu(o, "mStanKasy");
+                        // Odpytywanie kończy się samo, bez komunikatu, a program działa dalej.
+                        czekaj(() => !odpytywanie.IsAlive);
+                        menu(o, "mOdczytZegara");
+                    }
                     finally { Okna.dialog = null; o.Close(); }
+                    Assert.True(koncz);
+                    Assert.False(odpytywanie.IsAlive);
+                    Assert.Empty(Okna.komunikaty);
                     Assert.Contains("Moduł w trybie fiskalnym", stan);
                     Assert.Contains("Zwora serwisowa w pozycji serwisowej", stan);
                     Assert.Contains("Napięcie zasilania >=15,3 V", stan);
