@@ -114,7 +114,7 @@ namespace TorbeRa.Tests
         public void PrzerwanyZapisUsuwaCzesciowyPlik()
         {
             string plik = plikTymczasowy(), nazwa = Path.GetFileName(plik);
-            File.WriteAllBytes(plik, bitmapa(200, 100));   // 21078 bajtów: 47 bloków
+            File.WriteAllBytes(plik, bitmapa(1000, 200));   // 201078 bajtów: 447 bloków, dłużej niż krok zegara Okna
             try
             {
                 using (Kasa k = new Kasa("melviria"))
